@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Steps the particle system by hand with real time while timeScale is 0, so effects keep moving on
+/// the pause screen.
+/// </summary>
+public class DoParticle : MonoBehaviour
+{
+    ParticleSystem particle;
+
+    private float lasttime;
+
+    private void Awake()
+    {
+        particle = GetComponent<ParticleSystem>();
+    }
+
+    private void OnEnable()
+    {
+        lasttime = (float)Time.realtimeSinceStartup;
+    }
+
+    void Update()
+    {
+        if (Time.timeScale == 0)
+        {
+            var pastDeltaTime = (float)Time.realtimeSinceStartup -  lasttime;
+
+            lasttime = Time.realtimeSinceStartup;
+
+            // lasttime only advances while paused, so the first paused frame includes all real
+            // time since enable or since the last pause.
+            particle.Simulate(pastDeltaTime, true,false);
+        }
+    }
+}

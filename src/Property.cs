@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Property : MonoBehaviour
+{
+	void Start()
+	{
+	}
+}

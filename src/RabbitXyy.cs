@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 小羽羽
+/// </summary>
+public class RabbitXyy : RabbitBase
+{
+}

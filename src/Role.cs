@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Role
+{
+	public RoleType roleType;
+	public int roleI;
+}
