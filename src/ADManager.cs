@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AttributeTool;
 using System;
 using GMGSDK;
 
@@ -124,7 +123,7 @@ public class ADManager : MonoBehaviour {
                 // The break below leaves i fixed at this entry's index, which the callback
                 // captures.
                 ADManager.instance.SetWatchVideo(site, () => {
-                    if (watchVideoConfig[i].rewardItemData.itemEnum != CommonEnum.ItemType.None) {
+                    if (watchVideoConfig[i].rewardItemData.itemEnum != ItemEnum.None) {
                         LItemManager.Instance.AddItem((int)watchVideoConfig[i].rewardItemData.itemEnum, watchVideoConfig[i].rewardItemData.itemNum);
                         var item = LItemManager.Instance.GetItem((int)watchVideoConfig[i].rewardItemData.itemEnum);
                         string itemName = item.name;

@@ -217,7 +217,7 @@ public class Boss_qiu : Enemy
     {
 		// No new hurt effect starts while the boss is airborne, held, bubbled or already under a
 		// debuff.
-		if (curStateType == StateEnum.Up || curStateType == StateEnum.Adsorption || curDebuffType != DebuffType.Null || curStateType == StateEnum.BubbleControl)
+		if (curStateType == StateEnum.Up || curStateType == StateEnum.Adsorption || curDebuffType != HurtType.Null || curStateType == StateEnum.BubbleControl)
 		{
 			return;
 		}

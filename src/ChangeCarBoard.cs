@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// Board that moves the current player along a spring path onto a car, then sends the boss car

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 
 /// <summary>
 /// 游戏中的数据
@@ -700,7 +699,7 @@ public class Data : MonoBehaviour
         // Only vehicle id 5 is handled; any other id does nothing.
         if (id == 5)
         {
-            if (CurPlayer.curType == Player.PlayerType.SHEEP)
+            if (CurPlayer.curType == RoleType.T_Sheep)
             {
                 // The current sheep is kept and reparented into the new vehicle's seat instead of
                 // being destroyed, so its saved state and components survive.

@@ -48,7 +48,7 @@ public class DeadBossRobotStage2 : StateMachineBehaviour
         // flag keeps it from repeating.
         if (stateInfo.normalizedTime >= 0.9f && !getOutOf && !target.BeHasXJJJ())
         {
-            target.bossHTL.SetHuiTaiLangGetOutOf();
+            target.bossHTL.SetHuiTaiLangGetOutOf(false);
             getOutOf = true;
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KTP;
 
 //爆炸鼠
 //死亡动画状态监听

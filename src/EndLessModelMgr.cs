@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using CNEnum;
 using System;
-using AttributeUse;
 
 /// <summary>
 /// Singleton driver for endless mode: chains road tiles, picks enemy waves, plans supply stations,

@@ -411,7 +411,7 @@ public class Enemy : Biont
     }
     protected virtual void SubOnEnable() { }
 
-    public void SpawnInit(bool isComeIdle, IdleType idleType)
+    public void SpawnInit(bool isComeIdle = false, IdleType idleType = IdleType.Idle0)
     {
         isAwake = !isComeIdle;
         if (isComeIdle)

@@ -249,9 +249,9 @@ public class EnemyCreat : MonoBehaviour
 				if(tempBossFly) {
 					tempBossFly.SetBossFlyInSky(false);
 				}
-				// Only a Boss0_1 adds to curAttackBossNum, and FixedUpdate waits for that count to
-				// reach zero before it ends the boss wave.
-				if (temp.GetComponent<Boss0_1> () != null) {
+				// A BossFly does not count itself as the Enemy bosses do, so it is counted here;
+				// FixedUpdate waits for that count to reach zero before it ends the boss wave.
+				if (temp.GetComponent<BossFly> () != null) {
 					Data.self.curAttackBossNum++;
 				}			
 				

@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Main;
 using UnityEngine;
 
 public class FollowTSkillBullet : MonoBehaviour

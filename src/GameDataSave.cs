@@ -251,7 +251,7 @@ public class GameDataSave
     /// <summary>
     /// 增加通过的关卡数
     /// </summary>
-    public static void AddPassChapterI(int num, bool addTo)
+    public static void AddPassChapterI(int num, bool addTo = true)
     {
         // With addTo the count is raised to num, capped at ChapterMaxNum, and never lowered.
         // Without it the count goes up by one.

@@ -174,7 +174,7 @@ public class GamePanel : MonoBehaviour
 	/// Cooldown is never shorter than minSkillCD. With beInit set, the selected car's stats are
 	/// used even when the player is not in a car.
 	/// </summary>
-	public  void GetSkillCD(bool beInit)
+	public  void GetSkillCD(bool beInit = false)
 	{
 		if(Data.self.CurPlayer.curType==RoleType.T_Car||beInit)
 		{

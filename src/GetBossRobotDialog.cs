@@ -37,7 +37,7 @@ public class GetBossRobotDialog : MonoBehaviour {
     /// Index 2 is not handled and only activates the root. Indices 4 and 5 follow the player's face
     /// point, or the ridden mount's when the player is in T_Car.
     /// </summary>
-    public void SetShow(int index,Transform posTF, Camera _dislogCamera)
+    public void SetShow(int index,Transform posTF, Camera _dislogCamera = null)
     {
         dislogCamera = _dislogCamera;
         if (!gameObject.activeSelf)

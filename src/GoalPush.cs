@@ -1,4 +1,3 @@
-using JMTool;
 using LSDK;
 using UnityEngine;
 public class GoalPush : MonoBehaviour {

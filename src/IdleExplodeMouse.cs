@@ -1,5 +1,4 @@
 using UnityEngine;
-using KTP;
 
 //爆炸鼠
 //待机动画，切换到爆炸动作

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using System;
 using UnityEngine;
-using AttributeTool;
 using QuanemexInterSDK;
 using LitJson;
 
@@ -90,5 +89,6 @@ public enum BuildChannnel {
     /// Global
     /// </summary>
     Google_Play,
-    Golden_Jyc_SolreNex_LeYuan
+    Golden_Jyc_SolreNex_LeYuan,
+    UUC
 }

@@ -89,7 +89,7 @@ public class MemberProperty : MonoBehaviour {
         propertyHpNum1.gameObject.SetActive(roleLv >= maxLv);
 
         tip1.text = "与"+LItemManager.Instance.GetItem(ItemID.GetRoleItemID(RoleType.T_Sheep, roleI)).name+"同上场属性+"+roleData.addPropertyPerent+"%";
-        if (roleData.hurtAdditionEnemy == LifeType.NORMAL)
+        if (roleData.hurtAdditionEnemy == BiontType.NORMAL)
         {
             tip2.text = "";
         }

@@ -32,7 +32,7 @@ public class MemberUseControl : MonoBehaviour
     {
         // A Tank player supplies its own id; any other type uses the id from its sheep's Player
         // component.
-        if(Data.self.CurPlayer.curType == PlayerType.Tank)
+        if(Data.self.CurPlayer.curType == RoleType.T_Tank)
         {
             return Data.self.CurPlayer.id;
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using AttributeTool;
 /// <summary>
 /// Shielded enemy. While beShieldIng is true, the health bar shows shield health, and all damage
 /// goes to the shield. Breaking the shield leads to ShieldBreak, then ShieldDoublt. From there it

@@ -41,7 +41,7 @@ public class Obstacle : ObjectBase {
         Biont targetObj = collision.gameObject.GetComponent<Biont>();
         if (targetObj != null)
         {
-            targetObj.SetReceiveAttack(attackDamage, Vector3.zero);
+            targetObj.SetReceiveAttack(attackDamage, Vector3.zero, false);
         }
     }
 }

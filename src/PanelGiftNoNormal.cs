@@ -41,7 +41,7 @@ public class PanelGiftNoNormal : PanelBase
     /// </summary>
     static Action pm;
 
-    public static void OpenPanel(int itemId, RoleType roleType, int roleI, Action successAction)
+    public static void OpenPanel(int itemId, RoleType roleType, int roleI = 0, Action successAction = null)
     {
         if (self == null)
         {

@@ -57,7 +57,7 @@ public class PanelGiftRoleAll : PanelBase
     /// A type of 0 opens the base prefab; any other value opens the _2 variant, each cached in its
     /// own static field.
     /// </summary>
-    public static void OpenPanel(int type, bool successpop, System.Action successAction = null)
+    public static void OpenPanel(int type, bool successpop = false, System.Action successAction = null)
     {
         if (type == 0)
         {

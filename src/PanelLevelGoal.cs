@@ -1,4 +1,3 @@
-using JMTool;
 using LSDK;
 using UnityEngine;
 using UnityEngine.UI;

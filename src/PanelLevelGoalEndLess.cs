@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LoveSdk;
 using UnityEngine;
 using UnityEngine.UI;
 

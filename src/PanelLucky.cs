@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using LPayUtils;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -505,7 +504,7 @@ public class PanelLuckyGet : PanelBase
         if (getNum == 1)
         {
             int index = getNomalReward();
-            this.rewardItemImg[0].sprite = LPayUtils.Constant.getItemImg((int)LuckyData.self.nomalRewardDatas[index].getItemId);
+            this.rewardItemImg[0].sprite = Constant.getItemImg((int)LuckyData.self.nomalRewardDatas[index].getItemId);
             this.rewardItemNum[0].text = "X" + LuckyData.self.nomalRewardDatas[index].rewardNums.ToString();
             rewardItems[0].gameObject.SetActive(true);
             LItemManager.Instance.AddItem((int)LuckyData.self.nomalRewardDatas[index].getItemId, LuckyData.self.nomalRewardDatas[index].rewardNums);
@@ -524,7 +523,7 @@ public class PanelLuckyGet : PanelBase
                     // Range(1, 100) gives 1 to 99, so 51 to 99 (49 values) pick index 0 and 1 to
                     // 50 (50 values) pick index 1.
                     int index = UnityEngine.Random.Range(1, 100) > 50 ? 0 : 1;
-                    this.rewardItemImg[i].sprite = LPayUtils.Constant.getItemImg((int)LuckyData.self.fixRewardDatas[index].getItemId);
+                    this.rewardItemImg[i].sprite = Constant.getItemImg((int)LuckyData.self.fixRewardDatas[index].getItemId);
                     this.rewardItemNum[i].text = "X" + LuckyData.self.fixRewardDatas[index].rewardNums.ToString();
                     rewardItems[i].gameObject.SetActive(true);
                     LItemManager.Instance.AddItem((int)LuckyData.self.fixRewardDatas[index].getItemId, LuckyData.self.fixRewardDatas[index].rewardNums);
@@ -532,7 +531,7 @@ public class PanelLuckyGet : PanelBase
                 else
                 {
                     int index = getSpecialReward();
-                    this.rewardItemImg[i].sprite = LPayUtils.Constant.getItemImg((int)LuckyData.self.specialRewardDatas[index].getItemId);
+                    this.rewardItemImg[i].sprite = Constant.getItemImg((int)LuckyData.self.specialRewardDatas[index].getItemId);
                     this.rewardItemNum[i].text = "X" + LuckyData.self.specialRewardDatas[index].rewardNums.ToString();
                     rewardItems[i].gameObject.SetActive(true);
                     LItemManager.Instance.AddItem((int)LuckyData.self.specialRewardDatas[index].getItemId, LuckyData.self.specialRewardDatas[index].rewardNums);

@@ -394,6 +394,6 @@ public class PanelMainMenu : PanelBase
     }
     public void BtnLottery()
     {
-        PanelLotteryModule.OpenPanel();
+        PanelLucky.OpenPanel();
     }
 }

@@ -34,7 +34,7 @@ public class PanelRMBTips : PanelBase
         return true;
     }
 
-    public static void OpenPanel(ItemEnum itemId, int forItemId, Action<PayResultCode> buyBackResult)
+    public static void OpenPanel(ItemEnum itemId, int forItemId, Action<PayResultCode> buyBackResult = null)
     {
         OpenPanel((int)itemId, forItemId, buyBackResult);
     }
@@ -42,7 +42,7 @@ public class PanelRMBTips : PanelBase
     /// <summary>
     /// On first use the panel is fetched from UiMgr and its component is cached in self.
     /// </summary>
-    public static void OpenPanel(int itemId, int forItemId, Action<PayResultCode> buyBackResult)
+    public static void OpenPanel(int itemId, int forItemId, Action<PayResultCode> buyBackResult = null)
     {
         if (self == null)
         {

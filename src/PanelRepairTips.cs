@@ -239,13 +239,13 @@ public class PanelRepairTips : PanelBase
             showDetials();
 
             if (PanelSelectTank.bePanelActive())
-                PanelSelectTank.self.showDetials();
+                PanelSelectTank.self.showDetials(false);
 
             if (PanelTankUpdate.bePanelActive())
-                PanelTankUpdate.self.showDetials();
+                PanelTankUpdate.self.showDetials(true);
 
             if (PanelSelectPlane.bePanelActive())
-                PanelSelectPlane.self.showDetials();
+                PanelSelectPlane.self.showDetials(false);
 
             if (PanelPlaneUpdate.bePanelActive())
                 PanelPlaneUpdate.self.showDetials(true);

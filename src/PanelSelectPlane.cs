@@ -57,7 +57,7 @@ public class PanelSelectPlane:PanelBase
 		return true;
 	}
 	
-	public static void OpenPanel(bool showSelectChapter,bool showproperty,bool bebacktank,float waitShowBtnTime=0)
+	public static void OpenPanel(bool showSelectChapter,bool showproperty=false,bool bebacktank=false,float waitShowBtnTime=0)
 	{
 		if(self==null)
 		{
@@ -212,7 +212,7 @@ public class PanelSelectPlane:PanelBase
 		}
 		else if(go==btnVideo)
 		{
-			ADManager.instance.SetControlWatchVideo(WatchVideoType.免费获得10钻石,ADSite.载具选择);
+			ADManager.instance.SetControlWatchVideo(WatchVideoType.免费获得10钻石,ADSite.载具选择, true, null);
 		}
 	}
 

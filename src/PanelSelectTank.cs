@@ -71,7 +71,7 @@ public class PanelSelectTank : PanelBase
         return true;
     }
 
-    public static void OpenPanel(bool showSelectChapter, bool showproperty, bool bebackplane, float waitTimeShowBtn=0)
+    public static void OpenPanel(bool showSelectChapter = false, bool showproperty = false, bool bebackplane = false, float waitTimeShowBtn=0)
 	{
 		if (self==null)
 		{

@@ -381,7 +381,7 @@ public class PanelTeach : MonoBehaviour
     /// </summary>
     /// <param name="_parent">移动到指定父物体</param>
     /// <param name="pos"></param>
-    public void SetFreeTeach(Transform _parent, Vector3 pos, bool show, TeachFingerDic fingerdic)
+    public void SetFreeTeach(Transform _parent, Vector3 pos = default(Vector3), bool show = false, TeachFingerDic fingerdic = TeachFingerDic.F_LeftDown)
     {
         if (show == false)
         {

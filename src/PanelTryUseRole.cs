@@ -75,12 +75,12 @@ public class PanelTryUseRole : PanelBase
         if (roleType == RoleType.T_Role)
         {
             if (roleI == Data.self.curPlayerI) { return; }
-            if (Data.self._savePlayers[roleI].beTry != BeTryState.canTry && GameDataSave.BeHas(roleType, roleI)) { return; }
+            if (Data.self._savePlayers[roleI].beTry != (int)BeTryState.canTry && GameDataSave.BeHas(roleType, roleI)) { return; }
         }
         if(roleType == RoleType.T_Car)
         {
             if (roleI == Data.self.curCarI) { return; }
-            if (Data.self._saveCar[roleI].beTry != BeTryState.canTry && GameDataSave.BeHas(roleType, roleI)) { return; }
+            if (Data.self._saveCar[roleI].beTry != (int)BeTryState.canTry && GameDataSave.BeHas(roleType, roleI)) { return; }
         }
 
         // For car 5 the first call opens the story dialog instead and sets teachTryRole, so the

@@ -40,7 +40,7 @@ public class PanelUpdate : PanelBase
     /// <summary>
     /// If UiMgr cannot find the panel, self stays null and the call on the last line throws.
     /// </summary>
-    static public void OpenPanel(RoleType index, int roleI, bool befree)
+    static public void OpenPanel(RoleType index, int roleI, bool befree = false)
     {
         if (self == null)
         {

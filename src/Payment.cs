@@ -2,7 +2,6 @@ using SydazaSDK;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using DG.Tweening;
 
 
@@ -300,7 +299,7 @@ public class Payment
 	/// 初始化运营商
 	/// </summary>
 	/// <param name="haveInternet"></param>
-	public void InitOperator(bool haveInternet)
+	public void InitOperator(bool haveInternet = true)
 	{
 		if (haveInternet)
 		{
@@ -522,7 +521,7 @@ public class PaymentConfig : MonoBehaviour
     /// @param itemId 道具id
 	/// </summary>
 	/// <returns>道具计价项 </returns>
-	public static LPayItem GetPayConfigItem(int itemId, int count, DealPayReason dealPayReason, bool isBuy)
+	public static LPayItem GetPayConfigItem(int itemId, int count = 1, DealPayReason dealPayReason = DealPayReason.Standard, bool isBuy = true)
 	{
 		// 指针式获取
         return LPaymentConfigManager.GetPayConfigItem(itemId, count, dealPayReason, isBuy);
@@ -735,7 +734,7 @@ public class PaymentConfig : MonoBehaviour
     /// </summary>
     /// <param name="itemId"></param>
     /// <param name="count"></param>
-    public static void GetItemGift(int itemId, int count, bool buy)
+    public static void GetItemGift(int itemId, int count = 1, bool buy = true)
     {
         switch (itemId)
         {

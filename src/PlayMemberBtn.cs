@@ -36,7 +36,7 @@ public class PlayMemberBtn : MonoBehaviour
 
     int GetCurSheepI()
     {
-        if (Data.self.CurPlayer.curType == PlayerType.Tank)
+        if (Data.self.CurPlayer.curType == RoleType.T_Tank)
         {
             return Data.self.CurPlayer.id;
         }

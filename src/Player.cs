@@ -1606,7 +1606,7 @@ public class Player : Biont
                 // this method.
                 debuffTm = DebuffTm;
                 SetState(StateEnum.Stun);
-                UIDebuff.SetUIDebuff(myTF, UIDebuff.DebuffType.眩晕);
+                UIDebuff.SetUIDebuff(myTF, UIDebuff.DebuffType.眩晕, 0);
                 break;
             case HurtType.Forzen:
                 break;

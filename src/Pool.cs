@@ -103,6 +103,11 @@ public class Pool : MonoBehaviour
     }
     #endregion
 
+    public GameObject SetSpawn(GameObject obj, Vector3 position)
+    {
+        return SetSpawn(obj, position, Quaternion.identity);
+    }
+
     /// <summary>
     /// Unknown prefabs are registered on first use under their name with one instance made at once,
     /// so the pool can grow at run time.

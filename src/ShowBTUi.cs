@@ -1,4 +1,3 @@
-using KS;
 using UnityEngine;
 
 public class ShowBTUi:MonoBehaviour

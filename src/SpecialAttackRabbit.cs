@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 public class SpecialAttackRabbit : StateMachineBehaviour {
     private RabbitBase rb;
     override public void OnStateEnter (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {

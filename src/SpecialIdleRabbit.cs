@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 using DG.Tweening;
 public class SpecialIdleRabbit : StateMachineBehaviour {
     private RabbitBase rb;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 //开始游戏
 public class StartPoint : MonoBehaviour

@@ -1,5 +1,4 @@
 using System;
-using CnControls;
 using UnityEngine;
 using UnityEngine.UI;
 

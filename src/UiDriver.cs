@@ -203,7 +203,7 @@ public class UiDriver : MonoBehaviour {
         PanelCarport.self.ShowRabbit();
     }
 
-    public void SetUpToCar(bool beToCar, bool beChange)
+    public void SetUpToCar(bool beToCar, bool beChange = false)
     {
         // beOnCar is set after SetState. Update reads it later to pick the idle once boarding
         // ends.

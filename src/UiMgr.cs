@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using LSDK;
 
@@ -73,6 +72,11 @@ public class UiMgr : MonoBehaviour
         Debuff_Red,
         Debuff_Pro
     }
+
+    // GetPanel layers: 1 is uiCanvas and 2 the top canvas, which the TopPop panel shows itself.
+    public enum UiType { UITYPE_UICTRL = 1 }
+    public enum uiCanvasType { Pop = 1, TopPop }
+    public enum UiMgrPanelLayerType { NORMAL = 1 }
 
     public enum DialogueType
     {
@@ -180,7 +184,7 @@ public class UiMgr : MonoBehaviour
         }
     }
 
-    public void setShadowColor(Transform _trans, bool beshadowchild)
+    public void setShadowColor(Transform _trans, bool beshadowchild = true)
     {
         Image images = _trans.GetComponent<Image>();
         if(images)

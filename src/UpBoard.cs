@@ -28,9 +28,9 @@ public class UpBoard : MonoBehaviour,IBoard {
     {
       
 
-        // A tank rides the spring itself. A sheep-type player is disabled, and its sheepObj is
-        // detached and moved along the spring instead.
-        if (Data.self.CurPlayer.curType == Player.TankType.Tank)
+        // The sheep rides the spring itself. A car is disabled, and its sheepObj is detached and
+        // moved along the spring instead.
+        if (Data.self.CurPlayer.curType == RoleType.T_Tank)
         {
             spring.SetMoveTF(Data.self.CurPlayer.myTF);
             moveObj = Data.self.CurPlayer.gameObject;
@@ -76,7 +76,7 @@ public class UpBoard : MonoBehaviour,IBoard {
 
         Data.self.CurPlayer.shadowTF.gameObject.SetActive(false);
 
-        if (Data.self.CurPlayer.curType == Player.TankType.Tank)
+        if (Data.self.CurPlayer.curType == RoleType.T_Tank)
         {
             Data.self.CurPlayer.SetState(Player.StateEnum.Board);
         }
@@ -98,7 +98,7 @@ public class UpBoard : MonoBehaviour,IBoard {
         moveObj.transform.localRotation = Quaternion.Euler(Vector3.zero);
         moveObj.transform.localPosition = Vector3.zero;
 
-        if (Data.self.CurPlayer.curType == Player.TankType.Tank)
+        if (Data.self.CurPlayer.curType == RoleType.T_Tank)
         {
             // The tank rides fixed under playerPos, so gravity and physics must not pull it away.
             Data.self.CurPlayer.thisRigidbody.useGravity = false;

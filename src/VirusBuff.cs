@@ -22,7 +22,7 @@ public class VirusBuff : ObjectBase
 
     public float trackerDis;
     bool isCheckDis;
-    public MovePathInformation pathTracker;
+    public AddMovePath pathTracker;
 
     protected override void OnInit()
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 using DG.Tweening;
 /// <summary>
 /// Short lead-in before the win state; it hands over to Win after one play of the clip.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KTP;
 
 /// <summary>
 /// 犀牛型奇怪
@@ -78,7 +77,7 @@ public class XiChenQiEnemy : Enemy
         // Hit reactions are skipped while rising or in Adsorption, and while any debuff is active.
         if (curStateType == StateEnum.Up || curStateType == StateEnum.Adsorption)
             return;
-        if (curDebuffType != DebuffState.NoDebuff)
+        if (curDebuffType != HurtType.NON)
             return;
 
         switch (hurtType)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KTP;
 /// <summary>
 /// 犀牛型奇怪
 /// 召唤兔兔的技能2

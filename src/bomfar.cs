@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using AttributeTool;
 //脱离父级的坦克炮弹
 public class bomfar : MonoBehaviour
 {

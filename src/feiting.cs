@@ -85,7 +85,7 @@ public class feiting : MonoBehaviour {
             Enemy enemy = Data.self.objectPool.SetSpawn(monsters, throwpoint.position, Quaternion.identity,null,true).gameObject.GetComponent<Enemy>();
             if (enemy != null)
             {
-                enemy.SpawnInit(false, Enemy.IdleType.Idle0);
+                enemy.SpawnInit(false, IdleType.Idle0);
             }
             if (throwedNum >= monsterNum)
             {

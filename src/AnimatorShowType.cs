@@ -1,0 +1,6 @@
+public enum AnimatorShowType
+{
+    NORMAL,
+    INTERVAL_APPEAR,
+    INTERVAL_PLAY,
+}

@@ -1,0 +1,6 @@
+public enum AudioClipScene
+{
+    Game,
+    UI,
+    all,
+}

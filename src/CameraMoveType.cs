@@ -1,0 +1,9 @@
+public enum CameraMoveType
+{
+    NOMAL,
+    QUICK,
+    BACK,
+    MOVEIN,
+    MOVEOUT,
+    NULL,
+}

@@ -1,0 +1,4 @@
+public enum DialogRole
+{
+    所有主角,
+}

@@ -1,0 +1,5 @@
+public enum DialogShowType
+{
+    剧情对话框,
+    角色对话框,
+}

@@ -1,0 +1,7 @@
+public enum EnemyCreatType
+{
+    Wonderful,
+    Freedom,
+    Regular,
+    Ambush,
+}

@@ -1,0 +1,7 @@
+public enum FlyModelState
+{
+    Fly_Start,
+    Fly_Idle,
+    Fly_Run,
+    Fly_End,
+}

@@ -1,0 +1,5 @@
+public enum RoleAniName
+{
+    W_StandBy,
+    W_Complete,
+}

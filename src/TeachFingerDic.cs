@@ -1,0 +1,7 @@
+public enum TeachFingerDic
+{
+    F_LeftDown,
+    F_RightDown,
+    F_LeftUp,
+    F_RightUp,
+}

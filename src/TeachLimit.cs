@@ -1,0 +1,5 @@
+public enum TeachLimit
+{
+    // TeachControl shows limitTime for value 2.
+    Limit_Time = 2,
+}

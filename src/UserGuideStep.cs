@@ -1,0 +1,5 @@
+public enum UserGuideStep
+{
+    LoadPage,
+    LoadProgressPage,
+}

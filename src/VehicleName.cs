@@ -1,0 +1,6 @@
+public enum VehicleName
+{
+    战车,
+    汽车人,
+    机甲,
+}

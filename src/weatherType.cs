@@ -1,0 +1,6 @@
+public enum weatherType
+{
+    Null,
+    Snow,
+    Leaf,
+}

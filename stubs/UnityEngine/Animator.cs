@@ -1,0 +1,62 @@
+// Stand-in for the Unity engine: Animator keeps its parameters and the state last played, whose normalized time runs with time; StateMachineBehaviour.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+        internal float time;
+
+        public bool IsName(string name) => name == this.name;
+        public float normalizedTime => time;
+        public float length => 1;
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        readonly Dictionary<int, AnimatorStateInfo> layers = new Dictionary<int, AnimatorStateInfo>();
+
+        public float speed { get; set; } = 1;
+
+        public void SetBool(string name, bool value) => parameters[name] = value ? 1 : 0;
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public void SetTrigger(string name) => parameters[name] = 1;
+        public void ResetTrigger(string name) => parameters[name] = 0;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v != 0;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? (int)v : 0;
+
+        public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            if (layer < 0) layer = 0;
+            var state = GetCurrentAnimatorStateInfo(layer);
+            if (float.IsNegativeInfinity(normalizedTime)) normalizedTime = state.name == stateName ? state.time : 0;
+            layers[layer] = new AnimatorStateInfo { name = stateName, time = normalizedTime };
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => layers.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { name = "" };
+
+        // Enabling restarts the states, as the engine does; each frame they advance by the scaled time.
+        internal void Restart()
+        {
+            foreach (var layer in new List<int>(layers.Keys)) layers[layer] = new AnimatorStateInfo { name = layers[layer].name };
+            if (!layers.ContainsKey(0)) layers[0] = new AnimatorStateInfo { name = "" };
+        }
+
+        internal void Advance(float deltaTime)
+        {
+            foreach (var layer in new List<int>(layers.Keys)) layers[layer] = new AnimatorStateInfo { name = layers[layer].name, time = layers[layer].time + deltaTime * speed };
+        }
+    }
+
+    public class StateMachineBehaviour : Object
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+}
