@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The main menu's intro animation: initAniOver turns true once it has played through.
+// The main menu's intro animation: once it has played through, initAniOver turns true and the menu takes clicks.
 public class MainMenuInitAni : MonoBehaviour
 {
     public Animator initAni;
@@ -13,6 +13,7 @@ public class MainMenuInitAni : MonoBehaviour
         if (!initAniOver && initAni.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1)
         {
             initAniOver = true;
+            PanelMainMenu.self.canClick = true;
         }
     }
 }

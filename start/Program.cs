@@ -155,8 +155,12 @@ public static class Program
         if (!UiMgr.self) return;
         HashSet<string> open = new HashSet<string>();
         foreach (GameObject canvas in new[] { UiMgr.self.uiCanvas, UiMgr.self.uiCanvas_BG.gameObject, UiMgr.self.uiCanvas_UP.gameObject })
-            for (int i = 0; i < canvas.transform.childCount; i++)
-                if (canvas.transform.GetChild(i).gameObject.activeInHierarchy && canvas.transform.GetChild(i) != Data.self.uiPool?.transform) open.Add(canvas.transform.GetChild(i).name);
+        {
+            foreach (Transform panel in Enumerable.Range(0, canvas.transform.childCount).Select(canvas.transform.GetChild))
+            {
+                if (panel.gameObject.activeInHierarchy && panel != Data.self.uiPool?.transform) open.Add(panel.name);
+            }
+        }
         foreach (string name in open) if (!panels.Contains(name)) Console.WriteLine("panel " + name + " opened");
         foreach (string name in panels) if (!open.Contains(name)) Console.WriteLine("panel " + name + " closed");
         panels = open;
@@ -167,6 +171,7 @@ public static class Program
     {
         EngineHost.RegisterScene(FirstScene, () =>
         {
+            // ToolUpdate, the only writer of Tool.time (energy, timers, combos), runs all the time and before the other scripts.
             GameObject initSet = new GameObject("InitSet");
             Add<ToolUpdate>(initSet);
             Add<InitSet>(initSet);
@@ -402,10 +407,10 @@ public static class Program
             foreach (FieldInfo field in made[i].GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 Type type = field.FieldType;
-                if (type.Assembly == typeof(UiMgr).Assembly && type.IsSubclassOf(typeof(Component)) && !type.IsAbstract && !field.IsNotSerialized
+                if (type.Assembly == typeof(UiMgr).Assembly && type.IsSubclassOf(typeof(Component)) && !type.IsAbstract && !field.IsDefined(typeof(NonSerializedAttribute))
                     && (field.IsPublic || field.IsDefined(typeof(SerializeField))) && (Object)field.GetValue(made[i]) == null)
                 {
-                    field.SetValue(made[i], Parent(made[i].transform, type) ?? AddMethod.MakeGenericMethod(type).Invoke(null, new object[] { Child(made[i].gameObject, field.Name) }));
+                    field.SetValue(made[i], Parent(made[i].transform, type) ?? AddMethod.MakeGenericMethod(type).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { Child(made[i].gameObject, field.Name) }, null));
                 }
             }
         }
