@@ -130,6 +130,7 @@ public class EndLessModeMgr : MonoBehaviour
         {
             mRandomEnemyList.Add(randomEnemyList[i]);
         }
+        Init();
     }
 
     void Update()
@@ -182,7 +183,7 @@ public class EndLessModeMgr : MonoBehaviour
         {
             return;
         }
-        // The interval is computed but not stored or used.
+        // The next wave comes spawnCd units after the player was free to go on.
         int spawnCd;
         if (roadIntervalList.Count > waveNum)
         {
@@ -191,6 +192,12 @@ public class EndLessModeMgr : MonoBehaviour
         else
         {
             spawnCd = UnityEngine.Random.Range(20, 30);
+        }
+        if (Data.self.CurPlayer.GetPlayerMoveDis() >= spawnCd)
+        {
+            isMissionOver = false;
+            canCreatEnemy = false;
+            OnLoadNextEnemy();
         }
     }
 
@@ -215,9 +222,8 @@ public class EndLessModeMgr : MonoBehaviour
 
         if (randomStationData != null)
         {
-            // The range is rerolled every frame and Random.Range(int,int) excludes the max, so
-            // with min 2 and max 5 the gap must equal 2, 3 or 4 on the roll that happens that
-            // frame.
+            // The range is rolled once as each wave ends and Random.Range(int,int) excludes the
+            // max, so with min 2 and max 5 the gap must equal 2, 3 or 4 on that one roll.
             if (curStationData == null && waveNum - lastShowStationWave == UnityEngine.Random.Range(randomStationData.waveNumMin, randomStationData.waveNumMax) && waveNum > maxWaveNumInList)
             {
                 curStationData = new SupplyStationClass();
@@ -230,6 +236,40 @@ public class EndLessModeMgr : MonoBehaviour
                 curStationData.creatPos = randomStationData.creatPos;
                 curStationData.type = randomStationData.type[UnityEngine.Random.Range(0, randomStationData.type.Length)];
             }
+        }
+
+        // Miles count from where the last wave ended; with no station, or once it is passed, the next wave may come.
+        float dis = Data.self.CurPlayer.GetPlayerMoveDis();
+        if (isShowStationPanel && dis >= curStationData.destoryMile)
+        {
+            HidePoolItem(stationObj);
+            lastShowStationWave = waveNum;
+            curStationData = null;
+            isStationCreat = isStationAni = isShowStationPanel = false;
+        }
+        if (curStationData == null)
+        {
+            canCreatEnemy = true;
+            Data.self.CurPlayer.StartEndlessModePosCalculation();
+        }
+        else if (!isStationCreat && dis >= curStationData.creatMile)
+        {
+            isStationCreat = true;
+            stationObj = ShowPoolItem("Station").obj;
+            FixStationPos(curStationData);
+            SoundEffectMgr.self.SetPlayEffectAC(stationCreatAudio);
+        }
+        else if (isStationCreat && !isStationAni && dis >= curStationData.animationMile)
+        {
+            isStationAni = true;
+            stationObj.GetComponent<Station>().SetComeIn();
+            SetIsStationAni(true);
+            Data.self.CurPlayer.IsDisControl = true;
+        }
+        else if (isStationAni && !isShowStationPanel && dis >= curStationData.showPanelMile)
+        {
+            isShowStationPanel = true;
+            PanelSupply.OpenPanel();
         }
     }
 
@@ -431,6 +471,7 @@ public class EndLessModeMgr : MonoBehaviour
     {
         HidePoolItem(obj);
         isMissionOver = true;
+        Data.self.CurPlayer.StartEndlessModePosCalculation();
     }
 
     /// <summary>

@@ -40,6 +40,7 @@ public class GameDataSave
 
         //是否已购买限时礼包1
         PanelBuyGift_01.beBuyGiftQGLW = LPlayerUtils.GetInt("beBuyGiftQGLW") == 1;
+        PanelBuyGift_01.beBuyGift001 = LPlayerUtils.GetInt("beBuyGift001") == 1;
 
         //领航队长-七日登录
         PanelGiftLHQ.beBuyGiftLHQ = LPlayerUtils.GetInt("beBuyGiftLHQ") == 1;

@@ -459,13 +459,14 @@ public class GamePanel : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The flag makes the win sequence run once, and also blocks pausing from then on.
+	/// The flag makes a chapter's win sequence run once, and also blocks pausing from then on;
+	/// each endless wave wins again.
 	/// </summary>
 	public void showGameWin()
 	{
 		if (beGameWinAni)
 			return;
-		beGameWinAni = true;
+		beGameWinAni = !Data.self.endlessMode;
 
 		Data.self.isGameWin = true;
 		Data.self.UpdateGamePlayRoleHp();

@@ -46,13 +46,15 @@ public enum ItemEnum
     RepairCard,
     Hp,
     GoldToken,
-    Gift_No_Normal1,
-    gold_520,
-    gold_780,
     gold_1040,
+    diamond_1560,
+    // The shop's and the top-up prompt's packs are the SDK's coin and diamond packs.
+    gold_520 = Coin_60000,
+    gold_780,
     diamond_520,
     diamond_1040,
-    diamond_1560,
+    // A diamond shortfall offers the diamond pack, as Data.GetPayChargeID does.
+    Gift_No_Normal1 = RMB_98,
     // The pay item id PaymentConfig.GetPayItem gives a real-money charge.
     RMB = 1000,
     Item_钻石 = Diamond,

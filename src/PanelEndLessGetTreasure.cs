@@ -141,8 +141,10 @@ public class PanelEndLessGetTreasure : MonoBehaviour
     public void ExitPanel()
     {
         gameObject.SetActive(false);
-        // Unlocks what OnEnable locked.
+        // Unlocks what OnEnable and the wave's win locked, so the next wave can be played.
         Data.self.beBtnDisable = false;
+        Data.self.isGameWin = false;
+        ChapterMgr.self.GameStart = true;
 
         Data.self.CurPlayer.IsDisControl = false;
 

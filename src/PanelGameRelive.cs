@@ -205,7 +205,7 @@ public class PanelGameRelive : PanelBase {
         int eventI = roleType == RoleType.T_Car ? 107 : 100;
         AldeniaManager.GetInstance.SendPageLog(false, "修复按钮", "修复");
         // UseItem is called only when the revive is not free, because of the short-circuit.
-        if (beFreeRepair || LItemManager.Instance.UseItem((int)ItemEnum.RMB, costNum, LogData.Get(LPayReason.COPY, eventI, 1, -1)))
+        if (beFreeRepair || LItemManager.Instance.UseItem((int)costItemEnum, costNum, LogData.Get(LPayReason.COPY, eventI, 1, -1)))
         {
             if(PanelTeach.bePanelActive() || PanelTeach.self.teachEnum == TeachEnum.Teach_Relive_Free)
             {
@@ -217,8 +217,8 @@ public class PanelGameRelive : PanelBase {
         else
         {
             // Shortfall, e.g. costNum 50 with 20 owned asks to buy 30.
-            int needNum = costNum - LItemManager.Instance.GetItem((int)ItemEnum.RMB).Count;
-            ItemEnum payChargeId = Data.self.GetPayChargeID((int)ItemEnum.RMB, needNum);
+            int needNum = costNum - LItemManager.Instance.GetItem((int)costItemEnum).Count;
+            ItemEnum payChargeId = Data.self.GetPayChargeID((int)costItemEnum, needNum);
             if (Data.self.CheckSpecialUser())
             {
                 PanelGiftNoNormal.OpenPanel(payChargeId, RoleType.T_Sheep, 0, () =>

@@ -104,8 +104,8 @@ public class PanelGameRepair : PanelBase
             }
             else
             {
-                int needNum = repairdata.costNum - LItemManager.Instance.GetItem((int)ItemEnum.RMB).Count;
-                ItemEnum payChargeId = Data.self.GetPayChargeID((int)ItemEnum.RMB, needNum);
+                int needNum = repairdata.costNum - LItemManager.Instance.GetItem((int)repairdata.costItemEnum).Count;
+                ItemEnum payChargeId = Data.self.GetPayChargeID((int)repairdata.costItemEnum, needNum);
                 PanelRMBTips.OpenPanel((int)payChargeId, 101, null);
             }
         }

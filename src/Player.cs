@@ -1658,6 +1658,7 @@ public class Player : Biont
     {
         if (Data.self.endlessMode)
         {
+            EndLessModeMgr.Instance.SetPlayerComeIn();
             GamePanel.self.setStartTaskAni();
             return;
         }

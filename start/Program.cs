@@ -18,6 +18,7 @@ public static class Program
     const float Settle = 2f, MenuTimeLimit = 60f;
     static string scene;
     static HashSet<string> panels = new HashSet<string>();
+    static GameObject held;
     static readonly List<Component> made = new List<Component>();
     static readonly MethodInfo AddMethod = typeof(Program).GetMethod(nameof(Add), BindingFlags.NonPublic | BindingFlags.Static);
 
@@ -36,6 +37,7 @@ public static class Program
     {
         scene = null;
         panels.Clear();
+        held = null;
         Scenes();
         Prefabs();
         EngineHost.LoadScene(FirstScene);
@@ -73,6 +75,17 @@ public static class Program
                     Debug.LogError(e);
                 }
                 break;
+            case "press":
+                held = Find(argument);
+                if (held == null) return "no active object named " + argument + "\n";
+                Press(held, ExecuteEvents.pointerDownHandler);
+                EngineHost.PointerHeld = true;
+                break;
+            case "release" when held != null:
+                EngineHost.PointerHeld = false;
+                Press(held, ExecuteEvents.pointerUpHandler);
+                held = null;
+                break;
             case "back":
                 EngineHost.PressKey(KeyCode.Escape);
                 break;
@@ -85,10 +98,17 @@ public static class Program
             case "":
                 return "";
             default:
-                return "commands: click NAME, back, wait SECONDS, screen, quit\n";
+                return "commands: click NAME, press NAME, release, back, wait SECONDS, screen, quit\n";
         }
         Frames(Settle);
         return EngineHost.QuitRequested ? "the game quit\n" : "";
+    }
+
+    // A button pressed or let go; as the event system does, an exception in a handler is logged.
+    static void Press<T>(GameObject button, ExecuteEvents.EventFunction<T> functor) where T : IEventSystemHandler
+    {
+        try { ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), functor); }
+        catch (Exception e) { Debug.LogError(e); }
     }
 
     // The active objects as an indented tree, with their Text values and which are buttons.
@@ -209,12 +229,33 @@ public static class Program
             {
                 Add<StartPoint>(new GameObject("StartPoint"));
                 Add<FlyShootModel>(new GameObject("FlyShootModel"));
-                Add<CameraMgr>(new GameObject("CameraMgr"));
+                // The level's camera, at the main camera's depth.
+                GameObject camera = new GameObject("CameraMgr");
+                camera.AddComponent<Camera>().depth = -1;
+                Add<CameraMgr>(camera);
                 Add<StoryDialogMgr>(new GameObject("StoryDialogMgr"));
+                if ((string)chapter["chapterName"] == "EndLess") EndLessLevel();
             });
         }
         EngineHost.RegisterScene("Clear", () => { });
         EngineHost.RegisterScene("PanelCarport", () => { });
+    }
+
+    // The endless level's driver and the templates its settings name: road tiles, a wave whose room ends the wave, a road sign and the supply station;
+    // and the car that follows the player, which the supply station repairs.
+    static void EndLessLevel()
+    {
+        EndLessModeMgr endLess = Add<EndLessModeMgr>(new GameObject("EndLessModeMgr"));
+        GameObject road = Child(endLess.gameObject, "Road1"), wave = Child(endLess.gameObject, "Enemy1"), sign = Child(endLess.gameObject, "RoadSigns"), station = Child(endLess.gameObject, "Station");
+        Add<SingleRoad>(road).trigger = Add<RoadCreatTrigger>(Child(road, "trigger"));
+        EnemyCreat room = Add<EnemyCreat>(Child(Child(wave, "rooms"), "room"));
+        room.isEndAttackRoom = true;
+        room.DoorTFs = Children(room.gameObject, "door", 2);
+        Add<RoadSigns>(sign).icon = new[] { Child(sign, "icon") };
+        Add<Animator>(Child(station, "stationAni"));
+        Add<Station>(station);
+        endLess.prefabList.AddRange(new[] { road, wave, sign, station });
+        Add<FollowC>(new GameObject("FollowC"));
     }
 
     // The prefab table: each path the scripts load and the script its root carries.
@@ -305,7 +346,7 @@ public static class Program
             p.E_UI_Tank = new AudioClip[Data.MaxPlayer];
             p.E_UI_CarI_PlayerI = Enumerable.Range(0, Data.MaxCar).Select(i => new SoundEffectMgr.PlayerI_Audio { playerI_Audio = new AudioClip[Data.MaxPlayer] }).ToList();
             p.E_Settle_Star = new AudioClip[3];
-            p.E_Pass_Level = new AudioClip[1];
+            p.E_Pass_Level = p.E_EndlessSuccess = new AudioClip[1];
         }),
         // Two names per role, below and above its stage level.
         [typeof(RoleDataConfig)] = Part<RoleDataConfig>(p =>
@@ -330,6 +371,9 @@ public static class Program
         [typeof(PanelCarport)] = Part<PanelCarport>(p =>
         {
             p.DoRotateYuan = Add<DoRotate>(Child(p.gameObject, "DoRotateYuan"));
+            // The camera's controller: StateI n enters the camera state named by CameraChange n.
+            p.cameraAnimator = Add<Animator>(Child(p.gameObject, "cameraAnimator"));
+            foreach (PanelCarport.CameraChange state in Enum.GetValues(typeof(PanelCarport.CameraChange))) p.cameraAnimator.transitions.Add(("StateI", (int)state, state.ToString()));
             p.driverMovePath = Add<SpringPath>(Child(p.gameObject, "driverMovePath"));
             p.driverMoveBackPath = Add<SpringPath>(Child(p.gameObject, "driverMoveBackPath"));
             p.driverCreate = Enumerable.Range(0, Data.MaxPlayer).Select(i =>
@@ -338,12 +382,66 @@ public static class Program
                 driver.roleName = (RoleName)(i + 1);
                 return driver;
             }).ToList();
-            p.vehicleCreate = Enumerable.Range(0, Data.MaxCar).Select(i => Add<UiVehicle>(Child(p.gameObject, "vehicle" + i, false))).ToList();
+            // Each car has its default seat, entry 0 of its seat list.
+            p.vehicleCreate = Enumerable.Range(0, Data.MaxCar).Select(i =>
+            {
+                UiVehicle vehicle = Add<UiVehicle>(Child(p.gameObject, "vehicle" + i, false));
+                vehicle.driverParentInfoLst.Add(new DriverParentInfo());
+                return vehicle;
+            }).ToList();
             p.rabbitCreate = Children(p.gameObject, "rabbit", Data.MaxRabbit, false).ToList();
             p.rabbitPosTFs = Children(p.gameObject, "rabbitPos", Data.MaxRabbit);
         }),
         [typeof(SpringPath)] = Part<SpringPath>(p => p.pathPointTFs = Children(p.gameObject, "point", 2)),
-        [typeof(PanelMainMenu)] = Part<PanelMainMenu>(p => p.cdKeyPanel = Add<CDKeyPanel>(Child(p.gameObject, "cdKeyPanel", false))),
+        [typeof(PanelMainMenu)] = Part<PanelMainMenu>(p =>
+        {
+            p.cdKeyPanel = Add<CDKeyPanel>(Child(p.gameObject, "cdKeyPanel", false));
+            // The 360 button is the object its channel check shows, with the channel's texture.
+            p.btn360TF = (p.btn360 = Child(p.gameObject, "btn360")).AddComponent<RawImage>().transform;
+        }),
+        // Saved inactive: its map's tiles read PanelSelectChapter.self, which OpenPanel sets before showing it. Tile images (locked, current, passed) for every chapter type.
+        [typeof(PanelSelectChapter)] = Part<PanelSelectChapter>(p =>
+        {
+            p.gameObject.SetActive(false);
+            p.btnYSQTF = Add<BtnYSQ>(Child(p.gameObject, "btnYSQTF")).transform;
+            // Its button controller, on the same buttons as in the prefab (the endless button is only its own).
+            BtnControlSelectChapter control = Add<BtnControlSelectChapter>(p.gameObject);
+            foreach (FieldInfo field in typeof(BtnControlSelectChapter).GetFields().Where(f => f.FieldType == typeof(Button)))
+            {
+                Button button = Add<Button>(Child(p.gameObject, field.Name));
+                field.SetValue(control, button);
+                typeof(PanelSelectChapter).GetField(field.Name)?.SetValue(p, button.gameObject);
+            }
+            Sprite[] images = new[] { "locked", "current", "passed" }.Select(n => new Sprite { name = n }).ToArray();
+            p.chapterImgType = Enum.GetValues(typeof(ChapterTargetType)).Cast<ChapterTargetType>().Select(type => new PanelSelectChapter.ChapterBtnType { targetType = type, chapterImg = images }).ToArray();
+        }),
+        // One count and one chosen mark per card of cardItems.
+        [typeof(CardControl)] = Part<CardControl>(p =>
+        {
+            p.cardNums = Enumerable.Range(0, 3).Select(i => Add<Text>(Child(p.gameObject, "cardNum" + i))).ToArray();
+            p.cardUses = Children(p.gameObject, "cardUse", 3, false);
+        }),
+        // One look per partner, and its button the inspector wires to BtnSelect(i).
+        [typeof(PanelSelectMember)] = Part<PanelSelectMember>(p =>
+        {
+            p.memberUIShows = Enumerable.Range(0, Data.MaxRabbit).Select(i => new PanelSelectMember.MemberUIShow()).ToArray();
+            for (int i = 0; i < Data.MaxRabbit; i++)
+            {
+                InspectorCall call = Child(p.gameObject, "BtnSelect" + i).AddComponent<InspectorCall>();
+                (call.target, call.method, call.arguments) = (p, "BtnSelect", new[] { i });
+            }
+        }),
+        // The map's pages of five chapter tiles each.
+        [typeof(ChaptersMap)] = Part<ChaptersMap>(p =>
+        {
+            p.chapters = Child(p.gameObject, "chapters").transform;
+            Transform[] pages = Children(p.chapters.gameObject, "page", Data.self.ChapterMaxNum / 5);
+            for (int i = 0; i < Data.self.ChapterMaxNum; i++)
+            {
+                ChapterItem tile = Add<ChapterItem>(Child(pages[i / 5].gameObject, "chapter" + i));
+                (tile.btn, tile.starsTF) = (tile.gameObject.AddComponent<Button>(), Children(tile.gameObject, "star", 3));
+            }
+        }),
         [typeof(PanelOnlineReward)] = Part<PanelOnlineReward>(p => Buttons(p, "BtnReward", "BtnBack")),
         [typeof(PanelBanHao)] = Part<PanelBanHao>(p => Buttons(p, "BtnBack")),
         [typeof(LoginReward)] = Part<LoginReward>(p =>
@@ -351,6 +449,19 @@ public static class Program
             p.loginsTF = Children(p.gameObject, "login", 7);
             p.gousTF = Children(p.gameObject, "gou", 7);
         }),
+        // The buttons it shows and hides are the seven-day panel's own.
+        [typeof(LoginInAni)] = Part<LoginInAni>(p =>
+        {
+            PanelSevenLogin panel = p.GetComponentInParent<PanelSevenLogin>();
+            p.btnReward = (panel.btnGet = Add<Button>(Child(panel.gameObject, "btnGet"))).transform;
+            p.btnVip = (panel.btnVipGet = Add<Button>(Child(panel.gameObject, "btnVipGet"))).transform;
+            p.btnVideo = (panel.btnVideo = Add<Button>(Child(panel.gameObject, "btnVideo"))).transform;
+        }),
+        // A slot for each item of the longest reward list shown (PanelShowVideo's two).
+        [typeof(PanelGetReward)] = Part<PanelGetReward>(p => p.rewardItems = Children(p.gameObject, "rewardItem", 2, false).Select(t => new PanelGetReward.RewardItem
+        {
+            rewardItem = t.gameObject, rewardImg = Add<Image>(t.gameObject), rewardNum = Add<Text>(t.gameObject), appearAni = Add<Animator>(t.gameObject), appearParticle = Child(t.gameObject, "appearParticle", false)
+        }).ToList()),
         [typeof(PanelGameOption)] = Part<PanelGameOption>(p =>
         {
             Buttons(p, "BtnBack", "BtnMusic", "BtnHelp", "BtnAbout", "BtnMore");
@@ -366,11 +477,208 @@ public static class Program
         {
             Buttons(p, "BtnTeach");
             p.btnTeackTF = p.transform.Find("BtnTeach");
+            // Hidden until a step opens it (SetTeachEnum shows it, setHideTeach hides it).
+            p.gameObject.SetActive(false);
         }),
         [typeof(PanelLucky)] = Part<PanelLucky>(p => Add<LuckyData>(p.gameObject)),
+        // A slot for each reward of the largest draw (LuckyData's findNums 10).
+        [typeof(PanelLuckyGet)] = Part<PanelLuckyGet>(p =>
+        {
+            p.rewardItems = Children(p.gameObject, "rewardItem", 10, false);
+            p.rewardItemImg = p.rewardItems.Select(t => Add<Image>(t.gameObject)).ToArray();
+            p.rewardItemNum = p.rewardItems.Select(t => Add<Text>(t.gameObject)).ToArray();
+        }),
         [typeof(PanelGameShop)] = Part<PanelGameShop>(p => Buttons(p, "BtnBack", "BtnGold", "BtnDiamond", "BtnGift")),
-        [typeof(PanelStoryDialog)] = Part<PanelStoryDialog>(p => Buttons(p, "BtnTouch")),
+        // A buy button for each pack the settings list; the gift tab has a column for each of its seven gifts.
+        [typeof(GoldScrollView)] = Part<GoldScrollView>(p => p.btnBuyTF = Children(p.gameObject, "btnBuy", p.goldBuyDatas.Length).Select(t => Add<Button>(t.gameObject)).ToArray()),
+        [typeof(DiamondScrollView)] = Part<DiamondScrollView>(p => p.btnBuyTF = Children(p.gameObject, "btnBuy", p.diamondBuyDatas.Length).Select(t => Add<Button>(t.gameObject)).ToArray()),
+        [typeof(GiftScrollView)] = Part<GiftScrollView>(p =>
+        {
+            p.columns = Children(p.gameObject, "column", 7).Select(t => t.gameObject).ToArray();
+            p.itemImgSprs = new Texture[7];
+            p.itemImgs = p.columns.Select(c => Add<RawImage>(Child(c, "itemImg"))).ToArray();
+            p.btnBuyTF = p.columns.Select((c, i) => Add<Button>(Child(c, "btnBuy" + i))).ToArray();
+            p.costTXs = p.columns.Select(c => Add<Text>(Child(c, "costTX"))).ToArray();
+            p.alreadyBuyTF = p.columns.Select(c => Child(c, "alreadyBuy").transform).ToArray();
+        }),
+        // The top bar with the diamond, coin and energy counts.
+        [typeof(PanelSelectTank)] = Part<PanelSelectTank>(p => Add<TopCompent>(Child(p.gameObject, "topCompent"))),
+        // The tiers each VIP prefab sells (both, gold, supreme), each with its buy button and price card.
+        [typeof(PanelVip)] = Part<PanelVip>(p =>
+        {
+            p.showType = (PanelVip.VIPShowType)Array.IndexOf(new[] { PanelVip.panelName_ALL, PanelVip.panelName_HJ, PanelVip.panelName_ZZ }, p.name);
+            ItemEnum[] tiers = p.showType == PanelVip.VIPShowType.黄金VIP ? new[] { ItemEnum.VIP1 } : p.showType == PanelVip.VIPShowType.超级至尊VIP ? new[] { ItemEnum.VIP2 } : new[] { ItemEnum.VIP1, ItemEnum.VIP2 };
+            p.vipDetialList = tiers.Select(vip =>
+            {
+                BuyVipPanel card = Add<BuyVipPanel>(Child(p.gameObject, "buyVipPanel" + (int)vip));
+                card.vipItemEnum = vip;
+                return new PanelVip.VipShowDetial { vipEnum = vip, btnVip = Child(p.gameObject, "btnVip" + (int)vip), buyVipPanel = card };
+            }).ToArray();
+        }),
+        // The backpack's slots, each wired to BtnItem with its index.
+        [typeof(PanelBackPacket)] = Part<PanelBackPacket>(p =>
+        {
+            p.itemShowContect = Child(p.gameObject, "itemShowContect").transform;
+            for (int i = 0; i < p.itemShowList.Count; i++) Call(Child(p.itemShowContect.gameObject, "BtnItem" + i), p, "BtnItem", i);
+        }),
+        // What each gift prefab sells: its pack, or its role 4 or 5; the car pack shows one car.
+        [typeof(PanelBuyGift_01)] = Part<PanelBuyGift_01>(p => p.giftItemID = p.name == PanelBuyGift_01.panelName ? ItemEnum.QIANGGUO : ItemEnum.Gift_Limit),
+        [typeof(PanelPushBuyRole)] = Part<PanelPushBuyRole>(p => p.roleI = p.name == PanelPushBuyRole.panelName_LYY ? 4 : 5),
+        [typeof(PanelPushBuyCar)] = Part<PanelPushBuyCar>(p => (p.roleType, p.roleI) = (RoleType.T_Car, p.name == PanelPushBuyCar.panelName_XJ ? 4 : 5)),
+        [typeof(PanelGiftCarAll)] = Part<PanelGiftCarAll>(p => p.roleUiShowSingle = new[] { Add<RoleUiShowSingle>(Child(p.gameObject, "roleUiShowSingle")) }),
+        // A preview for each pack it sells (113 to 117).
+        [typeof(PanelGiftNoNormal)] = Part<PanelGiftNoNormal>(p => p.giftShows = Children(p.gameObject, "giftShow", 5).Select(t => t.gameObject).ToArray()),
+        // A name for each slot index the backpack's settings give.
+        [typeof(PanelBackPacketTips)] = Part<PanelBackPacketTips>(p => p.itemName = Children(p.gameObject, "itemName", 4).Select(t => Add<Text>(t.gameObject)).ToArray()),
+        // The story-dialog frame with one speaker of one face; the engine fills its other parts.
+        // The start button is the one its controller wires, and it carries the endless start.
+        [typeof(PanelLevelGoalEndLess)] = Part<PanelLevelGoalEndLess>(p =>
+        {
+            p.btnStartTF = Add<BtnEndless>(Child(p.gameObject, "btnEndless")).transform;
+            Add<BtnControlLevelGoalEndLess>(p.gameObject).btnEndless = Add<Button>(p.btnStartTF.gameObject);
+        }),
+        // The chest's three reward slots (coins, fragments, diamonds), the two role pictures (sheep, car) and the role's take button.
+        [typeof(PanelEndLessGetTreasure)] = Part<PanelEndLessGetTreasure>(p =>
+        {
+            Buttons(p, "GetRewardRole");
+            p.getRewardAni = Children(p.gameObject, "getRewardAni", 3, false).Select(t => t.gameObject).ToArray();
+            p.rewardAnis = p.getRewardAni.Select(Add<Animator>).ToArray();
+            p.rewardIMG = p.getRewardAni.Select(Add<Image>).ToArray();
+            p.rewardNumTX = p.getRewardAni.Select(Add<Text>).ToArray();
+            p.RewardRoleSPRs = new Sprite[2];
+        }),
+        // A stand and a place for the model of each sheep, and of each car.
+        [typeof(ShowTanks)] = Part<ShowTanks>(p =>
+        {
+            p.uiTanks = Children(p.gameObject, "uiTank", Data.MaxPlayer, false);
+            p.tanksItem = Children(p.gameObject, "tanksItem", Data.MaxPlayer);
+        }),
+        [typeof(ShowPlanes)] = Part<ShowPlanes>(p =>
+        {
+            p.uiPlane = Children(p.gameObject, "uiPlane", Data.MaxCar, false);
+            p.planesItems = Children(p.gameObject, "planesItem", Data.MaxCar);
+        }),
+        // The supply station's tip lines, repair texts and buy texts, and a picture per sheep then per car.
+        [typeof(PanelSupply)] = Part<PanelSupply>(p =>
+        {
+            p.RewardTipWords = Children(p.gameObject, "rewardTipWord", 3, false);
+            p.RepairTX = Children(p.gameObject, "repairTX", 3, false).Select(t => Add<Text>(t.gameObject)).ToArray();
+            p.BuyTX = Children(p.gameObject, "buyTX", 2).Select(t => Add<Text>(t.gameObject)).ToArray();
+            p.SupplyItemIMGs = new Sprite[Data.MaxPlayer + Data.MaxCar];
+            // It opens on the paused game: its animations run on unscaled time.
+            p.BgAni = Add<Animator>(Child(p.gameObject, "BgAni"));
+            p.repairRoleAni = Add<Animator>(Child(p.gameObject, "repairRoleAni"));
+            p.BgAni.unscaledTime = p.repairRoleAni.unscaledTime = true;
+        }),
+        // Play again (the button its reveal shows) and back to the garage.
+        [typeof(PanelEndLessSettle)] = Part<PanelEndLessSettle>(p =>
+        {
+            Buttons(p, "BtnNext", "BtnBack");
+            p.btnNextTF = p.transform.Find("BtnNext");
+        }),
+        [typeof(PanelStoryDialog)] = Part<PanelStoryDialog>(p =>
+        {
+            Buttons(p, "BtnTouch");
+            p.dialogUIConfigs = new[] { new PanelStoryDialog.DialogUIConfig { dialogContentList = new[] { new PanelStoryDialog.DialogTF { dialogText = Add<DoDialogAni>(Child(p.gameObject, "dialogText")), dialogRoleFace = new[] { Child(p.gameObject, "face") } } } } };
+        }),
+        // The skip button; its helicopter is the level's, set when one flies, so the panel's own stays asleep.
+        [typeof(SkipCamera)] = Part<SkipCamera>(p =>
+        {
+            Buttons(p, "Skip");
+            p.hp = Add<Helicopter>(Child(p.gameObject, "hp", false));
+        }),
+        // The combo picture of each hit type the combo settings name.
+        [typeof(HitAni)] = Part<HitAni>(p => p.aniImgs = new[] { new Sprite { name = "hit0" }, new Sprite { name = "hit1" } }),
+        // The voice of the HUD's one skill.
+        [typeof(UiMgr)] = Part<UiMgr>(p => p.playerSkillAudios = new[] { new UiMgr.SkillAudio { audioClips = new AudioClip[1] } }),
+        // The health bar every creature takes from the UI pool, with its normal and warning sprites; the role models the
+        // endless result panels show, one per sheep and per car.
+        [typeof(Data)] = Part<Data>(p =>
+        {
+            p.BiontHpObj = Prefab("Data/BiontHpObj", root => Add<BiontHp>(Rect(root)).HpSprite = new Sprite[2]);
+            p.UiRole_Tank = Enumerable.Range(0, Data.MaxPlayer).Select(i => Prefab("Data/UiRole_Tank" + i, root => Add<UiRole>(root)).transform).ToArray();
+            p.UiRole_Plane = Enumerable.Range(0, Data.MaxCar).Select(i => Prefab("Data/UiRole_Plane" + i, root => Add<UiRole>(root)).transform).ToArray();
+        }),
+        // The HUD: a skill image per car; the pause button, and the stop panel's continue and quit, hidden until paused;
+        // the attack button held down and let go; the skill button; a partner button per rabbit.
+        [typeof(GamePanel)] = Part<GamePanel>(p =>
+        {
+            p.skillBtnImgSpr = new Texture[Data.MaxCar];
+            // The fly mode's panel, hidden until the fly mode shows it; its boss warning has two pictures.
+            p.flyShootPanel = Add<FlyRunPanel>(Child(p.gameObject, "flyShootPanel", false)).gameObject;
+            p.flyShootPanel.GetComponent<FlyRunPanel>().bossTexs = new Texture[2];
+            Call(Child(p.gameObject, "pauseBtn"), p, "stopGame");
+            p.stopPanel = Child(p.gameObject, "stopPanel", false).transform;
+            Call(Child(p.stopPanel.gameObject, "continueBtn"), p, "continueGame");
+            Call(Child(p.stopPanel.gameObject, "quitBtn"), p, "reStartGame");
+            p.backMainMenuTip = Add<BackMainMenuTip>(Child(p.gameObject, "backMainMenuTip", false)).transform;
+            p.attackBtn = Add<EventTrigger>(Child(p.gameObject, "attackBtn"));
+            InspectorPress press = p.attackBtn.gameObject.AddComponent<InspectorPress>();
+            (press.target, press.down, press.up) = (p, "AttackBtnDown", "AttackBtnUp");
+            p.skillBtn = Add<SkillBtn>(Child(p.gameObject, "skillBtn"));
+            p.skillBtn.skillBtn = Add<Button>(Child(p.skillBtn.gameObject, "skillBtn"));
+            Call(p.skillBtn.skillBtn.gameObject, p, "SetReleaseSkills", 0);
+            p.memberUseControl = Add<MemberUseControl>(Child(p.gameObject, "memberUseControl"));
+            p.memberUseControl.memberBtnList = Enumerable.Range(0, Data.MaxRabbit).Select(i => Add<PlayMemberBtn>(Call(Child(p.memberUseControl.gameObject, "memberBtn" + i), p, "SetUseMember", i))).ToList();
+        }),
+        // A blank prefab per sheep (Driver with its Sheep, off until it rides) and per car (Vehicle with its boarding and
+        // landing springs; car 5 a car and a robot form).
+        [typeof(GamePlayers)] = Part<GamePlayers>(p =>
+        {
+            p.players = Enumerable.Range(0, Data.MaxPlayer).Select(i => Prefab("GamePlayers/player" + i, root =>
+            {
+                Add<Driver>(root).id = i;
+                Add<Sheep>(root).enabled = false;
+            })).ToArray();
+            p.cars = Enumerable.Range(0, Data.MaxCar).Select(i => Prefab("GamePlayers/car" + i, root =>
+            {
+                if (i != 5) Car(root, i);
+                else
+                {
+                    Player_CarAndRobot forms = Add<Player_CarAndRobot>(root);
+                    forms.playerCar = Car(Child(root, "playerCar"), i);
+                    forms.playerRobort = Car(Child(root, "playerRobort"), i);
+                }
+            })).ToArray();
+        }),
         [typeof(SortCompent)] = Part<SortCompent>(p => p.roleLvTX = new[] { Add<Text>(Child(p.gameObject, "roleLvTX")) }),
+        // The strip shows and hides the panel's own unlock, fragment, upgrade, max-level and repair buttons: one object each.
+        [typeof(RoleBtnContrl)] = Part<RoleBtnContrl>(p =>
+        {
+            PanelBase panel = p.transform.parent.GetComponent<PanelBase>();
+            foreach (FieldInfo field in panel.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            {
+                FieldInfo own = typeof(RoleBtnContrl).GetField(field.Name switch { "btnUpgrade" or "btnUpLv" or "btnUPLv" => "btnUpdate", "btnMaxLv" => "btnMaxLevel", _ => field.Name });
+                if (own == null) continue;
+                GameObject button = Child(panel.gameObject, field.Name);
+                field.SetValue(panel, button);
+                own.SetValue(p, own.FieldType == typeof(Transform) ? button.transform : Add<ShowCostBtn>(button));
+            }
+        }),
+        // The upgrade button is one object: the cost it shows and the button OnButtonClick tests.
+        [typeof(PanelUpdate)] = Part<PanelUpdate>(p => p.btnUPLV = Add<Button>((p.btnUpLv = Add<ShowCostBtn>(Child(p.gameObject, "btnUpLv"))).gameObject)),
+        // The attack, HP and power lines of the current and the next level.
+        [typeof(ShowPropertyDetials)] = Part<ShowPropertyDetials>(p =>
+        {
+            Func<ShowPropertyDetials.PropertyItem[]> lines = () => new[] { new ShowPropertyDetials.PropertyItem(), new ShowPropertyDetials.PropertyItem() };
+            (p.attackProperty, p.hpProperty, p.powerProperty) = (lines(), lines(), lines());
+        }),
+        // Saved inactive: OnEnable reads the role OpenPanel sets before showing it.
+        [typeof(PanelRepairTips)] = Part<PanelRepairTips>(p => p.gameObject.SetActive(false)),
+        // The result screens' three reward slots (coins, fragments, diamonds) and three goal lines.
+        [typeof(SettleReward)] = Part<SettleReward>(p =>
+        {
+            p.rewardItems = Children(p.gameObject, "rewardItem", 3);
+            p.rewardImgs = p.rewardItems.Select(t => Add<Image>(t.gameObject)).ToArray();
+            p.rewardNums = p.rewardItems.Select(t => Add<Text>(Child(t.gameObject, "rewardNum"))).ToArray();
+            p.particles = Children(p.gameObject, "particle", 3, false);
+        }),
+        [typeof(SettleTarget)] = Part<SettleTarget>(p =>
+        {
+            p.targetList = Children(p.gameObject, "target", 3);
+            p.targetTexts = p.targetList.Select(t => Add<Text>(t.gameObject)).ToArray();
+            p.targetGet = p.targetList.Select(t => Child(t.gameObject, "targetGet", false).transform).ToArray();
+        }),
     };
 
     static Action<Component> Part<T>(Action<T> part) where T : Component
@@ -448,6 +756,22 @@ public static class Program
         return Enumerable.Range(0, count).Select(i => Child(parent, name + i, active).transform).ToArray();
     }
 
+    static Vehicle Car(GameObject gameObject, int id)
+    {
+        Vehicle car = Add<Vehicle>(gameObject);
+        car.id = id;
+        car.upSpring = Add<Spring>(Child(Add<SpringPath>(Child(gameObject, "upSpringPath")).gameObject, "Spring"));
+        car.downSpring = Add<Spring>(Child(Add<SpringPath>(Child(gameObject, "downSpringPath")).gameObject, "Spring"));
+        return car;
+    }
+
+    // A prefab the inspector links: built as an asset, never alive until instantiated.
+    static GameObject Prefab(string path, Action<GameObject> build)
+    {
+        EngineHost.RegisterPrefab(path, build);
+        return (GameObject)Resources.Load(path);
+    }
+
     // A canvas holds real panels, so a name it lacks is not made up for it.
     static GameObject Canvas(GameObject parent, string name)
     {
@@ -455,6 +779,14 @@ public static class Program
         Rect(canvas).AddComponent<Canvas>();
         EngineHost.SetPlaceholder(canvas, false);
         return canvas;
+    }
+
+    // A button the inspector wires to a script's method, with its arguments.
+    static GameObject Call(GameObject button, MonoBehaviour target, string method, params int[] arguments)
+    {
+        InspectorCall call = button.AddComponent<InspectorCall>();
+        (call.target, call.method, call.arguments) = (target, method, arguments);
+        return button;
     }
 
     // The buttons the inspector wires to the script's methods, one child each, named by the method.
@@ -469,14 +801,25 @@ public static class Program
     }
 }
 
+// An EventTrigger's pointer-down and pointer-up calls as the inspector stores them.
+public class InspectorPress : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+{
+    public MonoBehaviour target;
+    public string down, up;
+
+    public void OnPointerDown(PointerEventData eventData) => target.GetType().GetMethod(down).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+    public void OnPointerUp(PointerEventData eventData) => target.GetType().GetMethod(up).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+}
+
 // A button's call as the inspector stores it: kept when the prefab is instantiated, unlike a listener added by code.
 public class InspectorCall : MonoBehaviour, IPointerClickHandler
 {
     public MonoBehaviour target;
     public string method;
+    public int[] arguments = { };
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        target.GetType().GetMethod(method, Type.EmptyTypes).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+        target.GetType().GetMethod(method, arguments.Select(a => typeof(int)).ToArray()).Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments.Cast<object>().ToArray(), null);
     }
 }

@@ -18,7 +18,8 @@ public class AldeniaManager
 
     public string GetUID() { return ""; }
 
-    public bool GetIsHaveInternet() { return false; }
+    // The SDK's network state: none unless a test says so.
+    public bool GetIsHaveInternet() { return LAldenia.Instance.IsHaveInternet; }
 
     public void SetMailCountListener() { Debug.Log("Aldenia: no mail server"); }
 

@@ -1,6 +1,8 @@
-// Stand-in for the publisher billing SDK: no billing, every charge answers unpaid; price configuration with no entries.
+// Stand-in for the publisher billing SDK: no billing, every charge answers unpaid; prices read from the game's StreamingAssets/PayConfig.json.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 public enum PayResultCode
@@ -20,7 +22,8 @@ public class PayResult
     public string message;
 }
 
-public enum PayType { Default, Free, Coin, Diamond, Fragment, Charge, TextPay, SpecialCoin }
+// The tip panels ask for TextPay and SpecialCoin: whichever price the item has.
+public enum PayType { Default, Free, Coin, Diamond, Fragment, Charge, TextPay = Default, SpecialCoin = Default }
 
 public enum LPayReason { Standard, BUY, Buy_Items, AbilityBuy, ShengJiXiaoHao, HUOBI_XIAOHAO, courseLevel, COPY, Use, RoleBuy, UPGRADE, 购买道具, 其他 }
 
@@ -46,7 +49,7 @@ public class LPayFragment
 
 public class LPayItem
 {
-    public int chargeId, count, priceInCoin, priceInDiamond;
+    public int chargeId, count = 1, priceInCoin, priceInDiamond;
     public float priceInRMB;
     public List<LPayFragment> priceInFragments = new List<LPayFragment>();
     public LPayReward[] rewards = new LPayReward[0];
@@ -65,8 +68,9 @@ public class LChargeItem { }
 
 public static class LPaymentConfigManager
 {
-    // Prices by item id; the stand-in ships none.
-    public static readonly Dictionary<int, LPayItem> payItems = new Dictionary<int, LPayItem>();
+    // Prices by item id, as the game ships them.
+    public static readonly Dictionary<int, LPayItem> payItems = JsonSerializer.Deserialize<Dictionary<int, LPayItem>>(
+        File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "PayConfig.json")), new JsonSerializerOptions { IncludeFields = true });
 
     public static LPayItem GetPayConfigItem(int itemId, int count, DealPayReason dealPayReason, bool isBuy)
     {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator keeps its parameters and the state last played, whose normalized time runs with time; StateMachineBehaviour.
+// Stand-in for the Unity engine: Animator keeps its parameters and the state last played, whose normalized time runs with time, and enters the states its controller's transitions name; StateMachineBehaviour.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,6 +17,12 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         readonly Dictionary<int, AnimatorStateInfo> layers = new Dictionary<int, AnimatorStateInfo>();
+
+        // The controller stand-in, given by content: a parameter at a value enters a state on layer 0.
+        public List<(string parameter, float value, string state)> transitions = new List<(string, float, string)>();
+
+        // Given by content: the states run on unscaled time, as a UI animator's do while the game is paused.
+        public bool unscaledTime;
 
         public float speed { get; set; } = 1;
 
@@ -49,6 +55,8 @@ namespace UnityEngine
 
         internal void Advance(float deltaTime)
         {
+            foreach (var t in transitions)
+                if (parameters.TryGetValue(t.parameter, out var v) && v == t.value && GetCurrentAnimatorStateInfo(0).name != t.state) Play(t.state, 0, 0);
             foreach (var layer in new List<int>(layers.Keys)) layers[layer] = new AnimatorStateInfo { name = layers[layer].name, time = layers[layer].time + deltaTime * speed };
         }
     }

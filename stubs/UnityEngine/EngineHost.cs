@@ -51,6 +51,7 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, Action<GameObject> build) => prefabs[path] = build;
         public static void PressKey(KeyCode key) => pressed.Add(key);
+        public static bool PointerHeld { get; set; }
         public static bool QuitRequested { get; private set; }
 
         // The player going to the background and back: the scripts get OnApplicationFocus and OnApplicationPause.
@@ -106,6 +107,8 @@ namespace UnityEngine
                 operation.done = true;
             }
             Starts();
+            // The player has the focus from its first frame.
+            if (Time.frameCount == 1) Broadcast("OnApplicationFocus", true);
             Time.inFixed = true;
             for (fixedTime += Time.delta; Time.fixedDeltaTime > 0 && fixedTime >= Time.fixedDeltaTime - 1e-6f; fixedTime -= Time.fixedDeltaTime) Each("FixedUpdate");
             Time.inFixed = false;
@@ -120,7 +123,7 @@ namespace UnityEngine
                     if (i.owner) Send(i.owner, i.method);
                 }
             Resume(false);
-            foreach (var b in behaviours.ToArray()) if (b is Animator a && a.live) a.Advance(Time.delta);
+            foreach (var b in behaviours.ToArray()) if (b is Animator a && a.live) a.Advance(a.unscaledTime ? Time.unscaledDeltaTime : Time.delta);
             Each("LateUpdate");
             Resume(true);
             foreach (var d in destroys.ToArray())
@@ -153,6 +156,7 @@ namespace UnityEngine
             loads.Clear();
             keys.Clear();
             pressed.Clear();
+            PointerHeld = false;
             assets.Clear();
             Time.time = Time.unscaledTime = Time.unscaledDeltaTime = Time.delta = fixedTime = 0;
             Time.frameCount = 0;

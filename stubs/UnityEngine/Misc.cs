@@ -105,12 +105,12 @@ namespace UnityEngine
         public Vector2 position { get; internal set; }
     }
 
-    // Stands in for the touch screen: no touches or mouse; keys pressed by the host are down for one frame.
+    // Stands in for the touch screen: no touches; the pointer the host holds down reads as mouse button 0; keys pressed by the host are down for one frame.
     public static class Input
     {
         public static bool GetKey(KeyCode key) => EngineHost.keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => EngineHost.keys.Contains(key);
-        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && EngineHost.PointerHeld;
         public static Vector3 mousePosition => Vector3.zero;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");

@@ -1,0 +1,119 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GarageTests
+{
+    // The main menu, past the pop-ups a new user gets (online reward, licence notice, log-in reward).
+    static void Menu(string prefs = null)
+    {
+        Game.Start(prefs);
+        Game.Do("click BtnBack", "click BtnBack", "click btnBack");
+    }
+
+    // Menu Start, the sheep's Start and the car's Start: the chapter map.
+    static string ToMap()
+    {
+        return Game.Do("click btnStart", "wait 1", "click btnStart", "wait 3", "click btnStart", "wait 1");
+    }
+
+    [Fact]
+    public void ChosenSheepAndCarGoThroughChapterOnesGoalScreenToTheLevel()
+    {
+        Menu();
+        LItemManager.Instance.AddItem(11, 1);
+        LItemManager.Instance.AddItem(21, 1);
+        string printed = Game.Do("click btnStart", "click btnRight", "click btnStart", "wait 3", "click btnRight", "wait 3", "click btnStart", "wait 1", "click btnStart");
+        Assert.Contains("panel Panellevelgoal(Clone) opened", printed);
+        Assert.Equal("第1关", PanelLevelGoal.self.chanpterNumTX.text);
+        Assert.Contains("scene Level1", Game.Do("click btnStart"));
+        Assert.Equal(4, Game.Count(ItemEnum.Energy));
+        Menu(EngineHost.PlayerPrefsPath);
+        Assert.Equal((1, 1), (Data.self.curPlayerI, Data.self.curCarI));
+    }
+
+    // An unowned sheep: with no server switch Start snaps back to an owned one; with the switch it leads to its purchase.
+    [Theory]
+    [InlineData(false, 0, "panel PanelShowTips opened")]
+    [InlineData(true, 1, "panel PanelBuyRoleTips(Clone) opened")]
+    public void StartWithAnUnownedSheep(bool popRole, int chosen, string opened)
+    {
+        Menu();
+        AldeniaManager.GetInstance.bePopRole = popRole;
+        try
+        {
+            Assert.Contains(opened, Game.Do("click btnStart", "click btnRight", "click btnStart"));
+            Assert.Equal(chosen, Data.self.curPlayerI);
+            Assert.False(PanelSelectPlane.bePanelActive());
+        }
+        finally { AldeniaManager.GetInstance.bePopRole = false; }
+    }
+
+    [Fact]
+    public void APartnerComesWithItsSheep()
+    {
+        Menu();
+        LItemManager.Instance.AddItem(12, 1);
+        Game.Do("click btnStart", "click btnRabbit", "click BtnSelect2");
+        Assert.True(PanelSelectMember.self.memberUIShows[2].selectShow.activeSelf);
+        Assert.Equal((1, 0), (LItemManager.Instance.GetItem(32).Count, LItemManager.Instance.GetItem(33).Count));
+    }
+
+    [Fact]
+    public void TheMapShowsSavedProgressAndStarsAndStartPlaysTheNextChapter()
+    {
+        Menu();
+        LItemManager.Instance.AddItem(4, 3);
+        LPlayerUtils.Save("chapter0Stars", 3);
+        LPlayerUtils.Save("chapter1Stars", 1);
+        Menu(EngineHost.PlayerPrefsPath);
+        ToMap();
+        ChapterItem[] tiles = PanelSelectChapter.self.chapterMap.chapterItem;
+        Assert.Equal("passed passed passed current locked", string.Join(" ", tiles.Take(5).Select(t => t.btn.GetComponent<Image>().sprite.name)));
+        Assert.Equal(new[] { 3, 1, 0 }, tiles.Take(3).Select(t => t.starsTF.Count(s => s.gameObject.activeSelf)));
+        Assert.True(tiles[1].starsTF[1].gameObject.activeSelf);
+        Assert.DoesNotContain("Panellevelgoal", Game.Do("click chapter4"));
+        Game.Do("click chapter1");
+        Assert.Equal("第2关", PanelLevelGoal.self.chanpterNumTX.text);
+        Game.Do("click btnBack", "click btnStart");
+        Assert.Equal("第4关", PanelLevelGoal.self.chanpterNumTX.text);
+        Assert.Equal(3, Data.self.selectChapterI);
+    }
+
+    // A car with no HP goes to repair and no energy to the energy tip, both spending nothing;
+    // else the chosen cards are spent with the energy.
+    [Theory]
+    [InlineData(0, 5, "panel PanelGameRepair(Clone) opened", 5, 1)]
+    [InlineData(100, 0, "panel PanelheartTips(Clone) opened", 0, 1)]
+    [InlineData(100, 5, "scene Level2", 4, 0)]
+    public void TheGoalScreensStart(int hp, int energy, string printed, int energyLeft, int cardsLeft)
+    {
+        Menu();
+        LItemManager.Instance.AddItem(4, 1);
+        LItemManager.Instance.AddItem((int)ItemEnum.Prop2_Card_CoinAdd, 1);
+        ToMap();
+        Data.self._saveCar[0].Hp = hp;
+        LItemManager.Instance.GetItem(3).Count = energy;
+        Game.Do("click btnStart", "click btnPropCoin");
+        Assert.Contains(printed, Game.Do("click btnStart"));
+        Assert.Equal((energyLeft, cardsLeft), (Game.Count(ItemEnum.Energy), Game.Count(ItemEnum.Prop2_Card_CoinAdd)));
+        Assert.Equal(cardsLeft == 0, Data.self.beUsePropCoinAdd);
+    }
+
+    // Energy saved as regenerating since some minutes ago comes back one per REVECT_TIME (300 s), up to MAX_NUM (5).
+    [Theory]
+    [InlineData(1, 200, 1)]
+    [InlineData(1, 650, 3)]
+    [InlineData(1, 3000, 5)]
+    public void EnergyComesBackAsTimeRuns(int energy, int secondsAgo, int expected)
+    {
+        Menu();
+        LItemManager.Instance.GetItem(3).Count = energy;
+        PlayerPrefs.SetString("startEnargyTime", DateTime.Now.AddSeconds(-secondsAgo).ToString());
+        PlayerPrefs.SetString("beEnaryTime", "1");
+        Menu(EngineHost.PlayerPrefsPath);
+        Assert.Equal(expected, Game.Count(ItemEnum.Energy));
+    }
+}

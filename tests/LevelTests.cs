@@ -1,0 +1,115 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+    // From the main menu of a saved game past the level tutorials and the chapters before (and, with firstSkip, past one
+    // level's intro): the sheep's, the car's and the map's Start, then the goal screen's Start; the level-start dialog is read.
+    static string Level(int chapter, bool firstSkip = false)
+    {
+        Game.Start();
+        foreach (TeachEnum step in new[] { TeachEnum.Teach_Move, TeachEnum.Teach_Attack, TeachEnum.Teach_Skill, TeachEnum.召唤伙伴, TeachEnum.第一关目标牌前 }) TeachMgr.self.setTeachTimes(step, -2);
+        if (firstSkip) LPlayerUtils.Save("FirstSkip", 1);
+        LItemManager.Instance.AddItem(4, chapter);
+        return Game.Do("click BtnBack", "click BtnBack", "click btnBack", "click btnStart", "wait 1", "click btnStart", "wait 3", "click btnStart", "wait 1", "click btnStart", "click btnStart", "wait 2", "click BtnTouch");
+    }
+
+    [Fact]
+    public void ChapterOnePlaysFromTheGoalScreenThroughPauseToTheSuccessScreen()
+    {
+        string printed = Level(0);
+        Assert.Contains("scene Level1", printed);
+        Assert.Contains("panel GamePanel(Clone) opened", printed);
+        Assert.Equal("player0(Clone)", Data.self.CurPlayer.name);
+        Assert.True(ChapterMgr.self.GameStart);
+        Game.Do("click pauseBtn");
+        Assert.Equal(0, Time.timeScale);
+        Game.Do("click continueBtn");
+        Assert.Equal(1, Time.timeScale);
+        Data.self.GameWin();
+        Assert.Contains("panel PanelSuccess(Clone) opened", Game.Do("wait 5", "click BtnTouch"));
+    }
+
+    // Skipping the intro seats the sheep in its car; the HUD's attack, skill and partner reach it; quitting goes to the garage.
+    [Fact]
+    public void TheHudsButtonsReachTheCarAndQuitLeavesTheLevel()
+    {
+        Level(0, true);
+        Game.Do("click Skip");
+        Player car = Data.self.CurPlayer;
+        Assert.Equal(("car0(Clone)", RoleType.T_Car), (car.name, car.curType));
+        Game.Do("press attackBtn");
+        Assert.True(car.isAttack);
+        Game.Do("release", "click skillBtn");
+        Assert.False(car.isAttack);
+        Assert.Equal(Player.StateEnum.Skill, car.curStateType);
+        Game.Do("click memberBtn0");
+        Assert.True(GamePanel.self.memberUseControl.memberBtnList[0].useTimeFill.fillAmount > 0.5f);
+        Game.Do("click pauseBtn", "click quitBtn");
+        string printed = Game.Do("click btnOK");
+        Assert.Contains("scene Clear", printed);
+        Assert.Contains("panel PanelSelectRole(Clone) opened", printed);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheCarsDeathOpensTheRelivePanel()
+    {
+        Level(0, true);
+        Game.Do("click Skip");
+        Data.self.CurPlayer.SetReceiveAttack(Data.self.CurPlayer.curHp, Vector3.zero, false);
+        Assert.Contains("panel PanelGameRelive(Clone) opened", Game.Do("wait 1"));
+    }
+
+    // Chapter 3 (60 s): a living player wins when the time is up, but not while a skill plays.
+    [Theory]
+    [InlineData("", true)]
+    [InlineData("click skillBtn", false)]
+    public void TheTimeLimitWinsTheLevelOnceNoSkillPlays(string action, bool wins)
+    {
+        Assert.Contains("scene Level3", Level(2, true));
+        Game.Do("click Skip", action, "wait 60");
+        Assert.True(ChapterMgr.self.CurLimitTm <= 0);
+        Assert.Equal(wins, Data.self.isGameWin);
+        Game.Do("wait 5");
+        Assert.Equal(wins, PanelGameSuccess.bePanelActive());
+    }
+
+    // Kills within 3 s of each other chain: 5 and 10 show their hit pictures, and past the last, every 5 more alternate them.
+    [Fact]
+    public void CombosShowAtTheirThresholdsAndEndAfterTheWindow()
+    {
+        Level(0);
+        HitAni hit = GamePanel.self.gameDoubleHit.hitAni;
+        string shown = "";
+        for (int kill = 1; kill <= 21; kill++)
+        {
+            ChapterMgr.self.SetEnemyComboNum();
+            if (hit.gameObject.activeSelf) shown += kill + ":" + hit.aniImg.sprite.name + " ";
+            Game.Do("wait 1.5");
+        }
+        Assert.Equal("5:hit0 10:hit1 15:hit0 20:hit1 ", shown);
+        Game.Do("wait 3");
+        Assert.Equal(0, ChapterMgr.self.CurEnemyComboNum);
+        ChapterMgr.self.SetEnemyComboNum();
+        Assert.Equal((1, 22), (ChapterMgr.self.CurEnemyComboNum, ChapterMgr.self.CurResucedEnemyNum));
+    }
+
+    // Pauses are counted: time runs again, at the normal scale set meanwhile, only when the last is released; extra releases do nothing.
+    [Fact]
+    public void TimeResumesWhenTheLastPauseIsReleased()
+    {
+        TimeScale.SetPause(true);
+        TimeScale.SetPause(true);
+        TimeScale.SetPause(false);
+        TimeScale.SetNormalTimeScale(0.5f);
+        Assert.Equal((0f, true), (Time.timeScale, TimeScale.GetCurIsPause()));
+        TimeScale.SetPause(false);
+        TimeScale.SetPause(false);
+        Assert.Equal((0.5f, false), (Time.timeScale, TimeScale.GetCurIsPause()));
+        TimeScale.SetPause(true);
+        TimeScale.SetPause(false);
+        Assert.Equal(0.5f, Time.timeScale);
+        TimeScale.SetNormalTimeScale(1);
+    }
+}
