@@ -229,8 +229,8 @@ public static class Program
             {
                 Add<StartPoint>(new GameObject("StartPoint"));
                 Add<FlyShootModel>(new GameObject("FlyShootModel"));
-                // The level's camera, at the main camera's depth.
-                GameObject camera = new GameObject("CameraMgr");
+                // The level's camera, the main camera at its depth.
+                GameObject camera = new GameObject("CameraMgr") { tag = "MainCamera" };
                 camera.AddComponent<Camera>().depth = -1;
                 Add<CameraMgr>(camera);
                 Add<StoryDialogMgr>(new GameObject("StoryDialogMgr"));
