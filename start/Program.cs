@@ -132,17 +132,10 @@ public static class Program
         for (int i = 0; i < node.childCount; i++) Tree(node.GetChild(i), depth + 1, text);
     }
 
-    // The roots of the active objects; every object the engine makes is untagged unless the scripts tag it.
-    static List<Transform> Roots()
+    // The roots of the active objects.
+    static IEnumerable<Transform> Roots()
     {
-        List<Transform> roots = new List<Transform>();
-        foreach (GameObject g in GameObject.FindGameObjectsWithTag("Untagged"))
-        {
-            Transform root = g.transform;
-            while (root.parent != null) root = root.parent;
-            if (!roots.Contains(root)) roots.Add(root);
-        }
-        return roots;
+        return EngineHost.Objects.Where(g => g.activeInHierarchy && g.transform.parent == null).Select(g => g.transform);
     }
 
     // The deepest active object of that name, the latest made if several.
@@ -150,7 +143,7 @@ public static class Program
     {
         GameObject found = null;
         int foundDepth = -1;
-        foreach (GameObject g in GameObject.FindGameObjectsWithTag("Untagged"))
+        foreach (GameObject g in EngineHost.Objects.Where(g => g.activeInHierarchy))
         {
             int depth = 0;
             for (Transform t = g.transform.parent; t != null; t = t.parent) depth++;
@@ -425,11 +418,7 @@ public static class Program
         [typeof(PanelSelectMember)] = Part<PanelSelectMember>(p =>
         {
             p.memberUIShows = Enumerable.Range(0, Data.MaxRabbit).Select(i => new PanelSelectMember.MemberUIShow()).ToArray();
-            for (int i = 0; i < Data.MaxRabbit; i++)
-            {
-                InspectorCall call = Child(p.gameObject, "BtnSelect" + i).AddComponent<InspectorCall>();
-                (call.target, call.method, call.arguments) = (p, "BtnSelect", new[] { i });
-            }
+            for (int i = 0; i < Data.MaxRabbit; i++) Call(Child(p.gameObject, "BtnSelect" + i), p, "BtnSelect", i);
         }),
         // The map's pages of five chapter tiles each.
         [typeof(ChaptersMap)] = Part<ChaptersMap>(p =>
@@ -792,12 +781,7 @@ public static class Program
     // The buttons the inspector wires to the script's methods, one child each, named by the method.
     static void Buttons(MonoBehaviour script, params string[] methods)
     {
-        foreach (string method in methods)
-        {
-            InspectorCall call = Child(script.gameObject, method).AddComponent<InspectorCall>();
-            call.target = script;
-            call.method = method;
-        }
+        foreach (string method in methods) Call(Child(script.gameObject, method), script, method);
     }
 }
 

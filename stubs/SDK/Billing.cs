@@ -177,7 +177,7 @@ public class LPayment
     }
 }
 
-// Chooses how to pay from the configuration; with no prices every deal is a charge.
+// Every deal is a charge.
 public static class LPayLogicManager
 {
     public static void dealBuy(object sender, int itemId, int count, bool auto, Action<PayResult, int, int> callback)

@@ -51,6 +51,8 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, Action<GameObject> build) => prefabs[path] = build;
         public static void PressKey(KeyCode key) => pressed.Add(key);
+        // The live objects, in the order they were made.
+        public static IReadOnlyList<GameObject> Objects => objects;
         public static bool PointerHeld { get; set; }
         public static bool QuitRequested { get; private set; }
 
