@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using Xunit;
 
 public class MainMenuTests
@@ -78,5 +81,21 @@ public class MainMenuTests
             LBaseData.gameChannel = LGameChannel.None;
             AldeniaManager.GetInstance.RandomControl = false;
         }
+    }
+
+    // The program started with a switches file of one's own (SDK_SERVER_SWITCHES): its server switch shows the lottery.
+    [Fact]
+    public void TheServerSwitchesFileIsReadAtStart()
+    {
+        string switches = Path.Combine(Path.GetTempPath(), "switches-" + Guid.NewGuid() + ".json");
+        File.WriteAllText(switches, "{\"RandomControl\": true}");
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Start.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        start.Environment["SDK_SERVER_SWITCHES"] = switches;
+        start.Environment["UNITY_PLAYERPREFS"] = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+        using Process program = Process.Start(start);
+        program.StandardInput.Write("click BtnBack\nclick BtnBack\nclick btnBack\nclick btnLottery\nquit\n");
+        program.StandardInput.Close();
+        Assert.Contains("panel Lucky(Clone) opened", program.StandardOutput.ReadToEnd());
+        program.WaitForExit();
     }
 }

@@ -1,11 +1,17 @@
-// Stand-in for the game's wrappers over the platform SDK (channels, mail, service pages, server switches, logs), as a store build with no server.
+// Stand-in for the game's wrappers over the platform SDK (channels, mail, service pages, server switches, logs), as a store build whose server's switches come from a file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 public class AldeniaManager
 {
     public static AldeniaManager GetInstance { get; } = new AldeniaManager();
 
-    // Server switches: no server turns none of them on; the cost confirmation stays shown.
+    AldeniaManager() { ServerSwitches.Apply(this); }
+
+    // Server switches, as the switches file gives them; by default all off and the cost confirmation shown.
     public bool bePopRole, TryPushControl, ShowBigGold, ShowMember, ShowBtUI, ShowLoginVIP, beStationBuy, RandomControl, isCanShow001;
     public bool isShowCostConfirm = true;
 
@@ -18,12 +24,12 @@ public class AldeniaManager
 
     public string GetUID() { return ""; }
 
-    // The SDK's network state: none unless a test says so.
+    // The SDK's network state, as the switches file gives it.
     public bool GetIsHaveInternet() { return LAldenia.Instance.IsHaveInternet; }
 
     public void SetMailCountListener() { Debug.Log("Aldenia: no mail server"); }
 
-    public void ShowServerControl() { Debug.Log("Aldenia: no server switches"); }
+    public void ShowServerControl() { Debug.Log("Aldenia: the server switches come from the switches file"); }
 
     public void initPusePaymentData() { Debug.Log("Aldenia: no pushed payment data"); }
 
@@ -41,6 +47,29 @@ public class AldeniaManager
     public void giveUserReward(string cdKey) { Debug.Log("Aldenia: no server to redeem " + cdKey); }
 
     public void SendPageLog(bool isPage, string button, string page) { Debug.Log("Page log: " + button + " / " + page); }
+}
+
+// The server's answers read at start from the JSON file that SDK_SERVER_SWITCHES names (by default ServerSwitches.json beside
+// the program): each key is a field's name; a field the file does not name keeps its value.
+static class ServerSwitches
+{
+    static readonly Dictionary<string, bool> values = Read(Environment.GetEnvironmentVariable("SDK_SERVER_SWITCHES") ?? Path.Combine(AppContext.BaseDirectory, "ServerSwitches.json"));
+
+    static Dictionary<string, bool> Read(string file)
+    {
+        try { return JsonSerializer.Deserialize<Dictionary<string, bool>>(File.ReadAllText(file)); }
+        catch (Exception e) when (e is JsonException || e is IOException)
+        {
+            Debug.Log("Server switches: " + file + " not read, the switches keep their values: " + e.Message);
+            return new Dictionary<string, bool>();
+        }
+    }
+
+    internal static void Apply(object target)
+    {
+        foreach (var field in target.GetType().GetFields())
+            if (field.FieldType == typeof(bool) && values.TryGetValue(field.Name, out bool value)) field.SetValue(target, value);
+    }
 }
 
 public class Logment

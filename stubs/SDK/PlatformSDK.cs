@@ -124,6 +124,8 @@ public class LAldenia
     public static Action OnInit;
     public bool IsHaveInternet;
 
+    LAldenia() { ServerSwitches.Apply(this); }
+
     public void RegisterSDKInf(QuanemexInterSDK.DefaultSDKInfImpl sdkInf) { LSDKManager.Instance.sdkInstance = sdkInf; }
 }
 
