@@ -19,6 +19,7 @@ public static class Program
     static string scene;
     static HashSet<string> panels = new HashSet<string>();
     static GameObject held;
+    static PointerEventData touch;
     static readonly List<Component> made = new List<Component>();
     static readonly MethodInfo AddMethod = typeof(Program).GetMethod(nameof(Add), BindingFlags.NonPublic | BindingFlags.Static);
 
@@ -76,16 +77,24 @@ public static class Program
                 }
                 break;
             case "press":
-                held = Find(argument);
-                if (held == null) return "no active object named " + argument + "\n";
+                string side = argument.EndsWith(" left") ? "left" : argument.EndsWith(" right") ? "right" : "", name = argument.Substring(0, argument.Length - side.Length).Trim();
+                held = Find(name);
+                if (held == null) return "no active object named " + name + "\n";
+                touch = Touch(held, side);
+                // As a touch: pointer-down and the start of a possible drag; the pointer stays put while held, so no drag event follows.
                 Press(held, ExecuteEvents.pointerDownHandler);
+                Press(held, ExecuteEvents.initializePotentialDrag);
                 EngineHost.PointerHeld = true;
                 break;
             case "release" when held != null:
                 EngineHost.PointerHeld = false;
                 Press(held, ExecuteEvents.pointerUpHandler);
+                Press(held, ExecuteEvents.endDragHandler);
                 held = null;
                 break;
+            // Nothing pressed: nothing to let go.
+            case "release":
+                return "";
             case "back":
                 EngineHost.PressKey(KeyCode.Escape);
                 break;
@@ -98,17 +107,25 @@ public static class Program
             case "":
                 return "";
             default:
-                return "commands: click NAME, press NAME, release, back, wait SECONDS, screen, quit\n";
+                return "commands: click NAME, press NAME [left|right], release, back, wait SECONDS, screen, quit\n";
         }
         Frames(Settle);
         return EngineHost.QuitRequested ? "the game quit\n" : "";
     }
 
-    // A button pressed or let go; as the event system does, an exception in a handler is logged.
+    // A button pressed or let go by the held touch; as the event system does, an exception in a handler is logged.
     static void Press<T>(GameObject button, ExecuteEvents.EventFunction<T> functor) where T : IEventSystemHandler
     {
-        try { ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), functor); }
+        try { ExecuteEvents.Execute(button, touch, functor); }
         catch (Exception e) { Debug.LogError(e); }
+    }
+
+    // Where a press touches: objects have no screen rect here, so at the object's position taken as screen pixels, or left or right
+    // of it by half the move pad's radius (150 of the 960 units across the screen that the pad measures in).
+    static PointerEventData Touch(GameObject target, string side)
+    {
+        float offset = side == "left" ? -150 : side == "right" ? 150 : 0;
+        return new PointerEventData(EventSystem.current) { position = (Vector2)target.transform.position + new Vector2(offset * UnityEngine.Screen.width / 960, 0) };
     }
 
     // The active objects as an indented tree, with their Text values and which are buttons.
@@ -225,7 +242,10 @@ public static class Program
                 // The level's camera, the main camera at its depth.
                 GameObject camera = new GameObject("CameraMgr") { tag = "MainCamera" };
                 camera.AddComponent<Camera>().depth = -1;
-                Add<CameraMgr>(camera);
+                CameraMgr cameraMgr = Add<CameraMgr>(camera);
+                // Its start and end doors, the bounds the player walks in: 100 units behind and ahead of the start point.
+                (cameraMgr.doorS, cameraMgr.doorE) = (new GameObject("doorS").transform, new GameObject("doorE").transform);
+                (cameraMgr.doorS.position, cameraMgr.doorE.position) = (new Vector3(0, 0, -100), new Vector3(0, 0, 100));
                 Add<StoryDialogMgr>(new GameObject("StoryDialogMgr"));
                 if ((string)chapter["chapterName"] == "EndLess") EndLessLevel();
             });

@@ -12,7 +12,7 @@ public class EndlessTests
         return Game.Do("click btnEndless", "wait 2", "click btnEndless", "wait 10");
     }
 
-    // The player walks on (its speed is level content).
+    // The player walks on, put there at once rather than walked by the move pad.
     static string Walk(float distance)
     {
         Data.self.CurPlayer.transform.position += Vector3.forward * distance;

@@ -75,6 +75,21 @@ public class LevelTests
         Assert.Equal(wins, PanelGameSuccess.bePanelActive());
     }
 
+    // The move pad, pressed on its right or left side, walks the player on or back; a release with nothing pressed does nothing.
+    [Fact]
+    public void TheMovePadWalksThePlayerOnAndBack()
+    {
+        Level(2);
+        Transform player = Data.self.CurPlayer.transform;
+        float start = player.position.z;
+        Assert.Equal("", Game.Do("release"));
+        Game.Do("press moveControl right", "wait 3", "release");
+        float walked = player.position.z;
+        Assert.True(walked > start);
+        Game.Do("press moveControl left", "wait 1", "release");
+        Assert.True(player.position.z < walked);
+    }
+
     // Kills within 3 s of each other chain: 5 and 10 show their hit pictures, and past the last, every 5 more alternate them.
     [Fact]
     public void CombosShowAtTheirThresholdsAndEndAfterTheWindow()

@@ -50,6 +50,8 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (handler, eventData) => handler.OnPointerDown((PointerEventData)eventData);
         public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (handler, eventData) => handler.OnPointerUp((PointerEventData)eventData);
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (handler, eventData) => handler.OnPointerClick((PointerEventData)eventData);
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (handler, eventData) => handler.OnInitializePotentialDrag((PointerEventData)eventData);
+        public static EventFunction<IEndDragHandler> endDragHandler { get; } = (handler, eventData) => handler.OnEndDrag((PointerEventData)eventData);
 
         // Calls the functor on each component of the target that implements T and, if a Behaviour, is active and enabled.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
