@@ -144,6 +144,8 @@ public static class Program
         if (!node.gameObject.activeInHierarchy) return;
         text.Append(' ', depth * 2).Append(node.name);
         foreach (Text label in node.gameObject.GetComponents<Text>()) text.Append(" \"").Append(label.text).Append('"');
+        // A number drawn in digit pictures reads as the digits shown.
+        if (node.GetComponent<SpriteNumber>()) text.Append(" \"").Append(string.Concat(node.GetComponentsInChildren<Image>().Where(i => i.sprite).Select(i => i.sprite.name))).Append('"');
         if (node.gameObject.GetComponents<IPointerClickHandler>().Length > 0) text.Append(" [button]");
         text.Append('\n');
         for (int i = 0; i < node.childCount; i++) Tree(node.GetChild(i), depth + 1, text);
@@ -211,6 +213,7 @@ public static class Program
             GameObject sound = new GameObject("SoundEffectMgr");
             Add<SoundEffectMgr>(sound); Add<SoundSpecialEffectMgr>(sound);
             Add<EnargyMgr>(new GameObject("EnargyMgr"));
+            Add<SpriterNumberMgr>(new GameObject("SpriterNumberMgr"));
             UiMgr ui = Add<UiMgr>(new GameObject("UiMgr"));
             ui.uiCanvas = Canvas(ui.gameObject, "uiCanvas");
             ui.uiCanvas_BG = Add<ControlShowNum>(Canvas(ui.gameObject, "uiCanvas_BG"));
@@ -353,6 +356,16 @@ public static class Program
             p.sceneAniList = new[] { Add<Animator>(Child(p.gameObject, "sceneAni")) };
             Buttons(p, "BtnBack");
             p.btnBack = p.transform.Find("BtnBack");
+        }),
+        // Each digit picture named by its digit.
+        [typeof(SpriterNumberMgr)] = Part<SpriterNumberMgr>(p =>
+        {
+            foreach (FieldInfo field in typeof(SpriterNumberMgr).GetFields().Where(f => f.FieldType == typeof(Sprite[]))) field.SetValue(p, Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
+        }),
+        // Five digit slots.
+        [typeof(SpriteNumber)] = Part<SpriteNumber>(p =>
+        {
+            foreach (Transform digit in Children(p.gameObject, "digit", 5)) Add<Image>(digit.gameObject);
         }),
         [typeof(SoundEffectMgr)] = Part<SoundEffectMgr>(p =>
         {

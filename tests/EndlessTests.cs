@@ -37,7 +37,7 @@ public class EndlessTests
         Assert.Equal(2, endLess.loadedRoadList.Count(road => road.activeInHierarchy));
         Walk(10);
         Assert.Equal(0, endLess.waveNum);
-        Walk(20);
+        Game.Do("press moveControl right", "wait 5", "release");
         Assert.Equal(1, endLess.waveNum);
         Assert.True(endLess.transform.Find("Enemy1").gameObject.activeSelf);
         Assert.Contains("panel PanelEndLessGetTreasure(Clone) closed", WinWave());
@@ -50,6 +50,7 @@ public class EndlessTests
         Assert.Equal(2, endLess.waveNum);
         Assert.Contains("panel PanelEndLessSettle(Clone) opened", Game.Do("click pauseBtn", "click quitBtn", "click btnOK"));
         Assert.Equal("x" + coins, PanelEndLessSettle.self.settleReward.rewardNums[0].text);
+        Assert.Contains("endLessDistance \"" + (int)endLess.moveDistance + "\"", Game.Do("wait 5", "screen"));
         Assert.Equal(coins, Game.Count(ItemEnum.Coin));
         string back = Game.Do("wait 1", "click BtnNext", "wait 3");
         Assert.Contains("panel PanelEndLessGoal(Clone) opened", back);
