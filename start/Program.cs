@@ -420,11 +420,18 @@ public static class Program
             p.memberUIShows = Enumerable.Range(0, Data.MaxRabbit).Select(i => new PanelSelectMember.MemberUIShow()).ToArray();
             for (int i = 0; i < Data.MaxRabbit; i++) Call(Child(p.gameObject, "BtnSelect" + i), p, "BtnSelect", i);
         }),
-        // The map's pages of five chapter tiles each.
+        // The map's pages of five chapter tiles each, on a strip in a viewport one page wide; the scroll view tells the map when the
+        // strip moves; the arrows are the panel's.
         [typeof(ChaptersMap)] = Part<ChaptersMap>(p =>
         {
-            p.chapters = Child(p.gameObject, "chapters").transform;
+            p.viewPort = (RectTransform)Child(p.gameObject, "viewPort").transform;
+            p.chapters = p.chaptersTF = (RectTransform)Child(p.viewPort.gameObject, "chaptersTF").transform;
             Transform[] pages = Children(p.chapters.gameObject, "page", Data.self.ChapterMaxNum / 5);
+            p.chaptersTF.sizeDelta = new Vector2(p.viewPort.rect.width * pages.Length, p.viewPort.rect.height);
+            InspectorScroll scroll = p.gameObject.AddComponent<InspectorScroll>();
+            (scroll.content, scroll.target, scroll.method) = (p.chaptersTF, p, "adjustChaptersMap");
+            BtnControlSelectChapter control = p.transform.parent.GetComponent<BtnControlSelectChapter>();
+            (p.btnLeft, p.btnRight) = (control.btnLeft, control.btnRight);
             for (int i = 0; i < Data.self.ChapterMaxNum; i++)
             {
                 ChapterItem tile = Add<ChapterItem>(Child(pages[i / 5].gameObject, "chapter" + i));
@@ -609,6 +616,27 @@ public static class Program
             Call(p.skillBtn.skillBtn.gameObject, p, "SetReleaseSkills", 0);
             p.memberUseControl = Add<MemberUseControl>(Child(p.gameObject, "memberUseControl"));
             p.memberUseControl.memberBtnList = Enumerable.Range(0, Data.MaxRabbit).Select(i => Add<PlayMemberBtn>(Call(Child(p.memberUseControl.gameObject, "memberBtn" + i), p, "SetUseMember", i))).ToList();
+            // The top goal bar, on the HUD's task display: a group per goal with its counters (two digits where the bar resets
+            // them); the endless waves' group hidden until the endless mode shows it.
+            TopTaskShow top = Add<TopTaskShow>(Child(p.gameObject, "taskTopShow"));
+            p.taskTopShow = top.gameObject;
+            top.taskShow = p.taskShow = Add<TaskShow>(Child(p.gameObject, "taskShow"));
+            Func<string, Transform> group = name => Child(top.gameObject, name).transform;
+            Func<Transform, string, int, SpriteNumber> number = (parent, name, digits) =>
+            {
+                SpriteNumber counter = Add<SpriteNumber>(Child(parent.gameObject, name));
+                Children(counter.gameObject, "digit", digits);
+                return counter;
+            };
+            top.saveCageTF = group("saveCageTF");
+            (top.saveCageNum, top.saveCageNumTarget) = (number(top.saveCageTF, "saveCageNum", 2), number(top.saveCageTF, "saveCageNumTarget", 0));
+            top.killAnimalAllTF = group("killAnimalAllTF");
+            (top.killAnimalNum, top.killAnimalNumTarget) = (number(top.killAnimalAllTF, "killAnimalNum", 2), number(top.killAnimalAllTF, "killAnimalNumTarget", 0));
+            top.killAnimalWaveTF = group("killAnimalWaveTF");
+            (top.killWaveNum, top.killWaveNumTarget) = (number(top.killAnimalWaveTF, "killWaveNum", 2), number(top.killAnimalWaveTF, "killWaveNumTarget", 0));
+            top.limitTimeNum = number(top.limitTimeTF = group("limitTimeTF"), "limitTimeNum", 0);
+            top.endLessWaveNum = number(top.endLessWaveTF = group("endLessWaveTF"), "endLessWaveNum", 0);
+            top.endLessWaveTF.gameObject.SetActive(false);
         }),
         // A blank prefab per sheep (Driver with its Sheep, off until it rides) and per car (Vehicle with its boarding and
         // landing springs; car 5 a car and a robot form).
@@ -644,6 +672,23 @@ public static class Program
                 own.SetValue(p, own.FieldType == typeof(Transform) ? button.transform : Add<ShowCostBtn>(button));
             }
         }),
+        // The push strip of the goal, win and fail screens shows and hides the screen's own unlock, upgrade, repair and max-level
+        // buttons (on the endless goal screen, its button controller's): one object each.
+        [typeof(pushBtnContrl)] = Part<pushBtnContrl>(p =>
+        {
+            GameObject panel = p.transform.parent.parent.gameObject;
+            foreach (MonoBehaviour script in panel.GetComponents<MonoBehaviour>())
+            {
+                foreach (FieldInfo field in script.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) || f.FieldType == typeof(Button)))
+                {
+                    FieldInfo own = typeof(pushBtnContrl).GetField(field.Name switch { "btnUnLock" => "unLockBtn", "btnUpLv" or "btnUpLV" => "upLVBtn", "btnRepair" => "repairBtn", _ => field.Name });
+                    if (own == null) continue;
+                    GameObject button = Child(panel, field.Name);
+                    field.SetValue(script, field.FieldType == typeof(Button) ? Add<Button>(button) : button);
+                    own.SetValue(p, Add<ShowCostBtn>(button));
+                }
+            }
+        }),
         // The upgrade button is one object: the cost it shows and the button OnButtonClick tests.
         [typeof(PanelUpdate)] = Part<PanelUpdate>(p => p.btnUPLV = Add<Button>((p.btnUpLv = Add<ShowCostBtn>(Child(p.gameObject, "btnUpLv"))).gameObject)),
         // The attack, HP and power lines of the current and the next level.
@@ -654,6 +699,8 @@ public static class Program
         }),
         // Saved inactive: OnEnable reads the role OpenPanel sets before showing it.
         [typeof(PanelRepairTips)] = Part<PanelRepairTips>(p => p.gameObject.SetActive(false)),
+        // Saved inactive: OpenPanel records the role that died before showing it.
+        [typeof(PanelGameRelive)] = Part<PanelGameRelive>(p => p.gameObject.SetActive(false)),
         // The result screens' three reward slots (coins, fragments, diamonds) and three goal lines.
         [typeof(SettleReward)] = Part<SettleReward>(p =>
         {
@@ -793,6 +840,22 @@ public class InspectorPress : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
     public void OnPointerDown(PointerEventData eventData) => target.GetType().GetMethod(down).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
     public void OnPointerUp(PointerEventData eventData) => target.GetType().GetMethod(up).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+}
+
+// A scroll view's value-changed call as the inspector stores it: the method called, after the frame's updates, when its content has moved.
+public class InspectorScroll : MonoBehaviour
+{
+    public RectTransform content;
+    public MonoBehaviour target;
+    public string method;
+    Vector3 last;
+
+    void LateUpdate()
+    {
+        if (content.anchoredPosition3D == last) return;
+        target.GetType().GetMethod(method).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+        last = content.anchoredPosition3D;
+    }
 }
 
 // A button's call as the inspector stores it: kept when the prefab is instantiated, unlike a listener added by code.

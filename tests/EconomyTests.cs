@@ -151,6 +151,16 @@ public class EconomyTests
         Assert.Equal((0, 2, 120), (Game.Count(ItemEnum.Coin), GameDataSave.GetLevel(type, 0), LPlayerUtils.GetInt(saved)));
     }
 
+    // From level 10 a sheep's upgrade costs the sheep's own price, not the level's.
+    [Fact]
+    public void ASheepsUpgradeFromLevelTenCostsItsOwnPrice()
+    {
+        Garage(20000);
+        LItemManager.Instance.UpgradeItemTo(10, 10);
+        Game.Do("click btnUpgrade", "click btnUpLv");
+        Assert.Equal((10000, 11), (Game.Count(ItemEnum.Coin), GameDataSave.GetLevel(RoleType.T_Sheep, 0)));
+    }
+
     // The second sheep with coins on the garage's unlock button; the third with fragments on the purchase prompt Start leads to.
     [Fact]
     public void ARoleBoughtWithCoinsOrFragmentsIsOwned()

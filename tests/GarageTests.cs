@@ -82,6 +82,21 @@ public class GarageTests
         Assert.Equal(3, Data.self.selectChapterI);
     }
 
+    // Chapter 3's goal screen pushes the chosen sheep: owned, it offers the upgrade and no unlock.
+    [Fact]
+    public void TheGoalScreenOffersNoUnlockForAnOwnedRole()
+    {
+        Menu();
+        LItemManager.Instance.AddItem(4, 2);
+        LItemManager.Instance.AddItem(11, 1);
+        LItemManager.Instance.AddItem((int)ItemEnum.Coin, 10000);
+        int coins = Game.Count(ItemEnum.Coin);
+        Game.Do("click btnStart", "click btnRight", "click btnStart", "wait 3", "click btnStart", "wait 1", "click btnStart");
+        Assert.True(PanelLevelGoal.self.btnUpLv.activeInHierarchy);
+        Assert.Contains("no active object named btnUnLock", Game.Do("click btnUnLock"));
+        Assert.Equal((coins, 1), (Game.Count(ItemEnum.Coin), Game.Count((ItemEnum)11)));
+    }
+
     // A car with no HP goes to repair and no energy to the energy tip, both spending nothing;
     // else the chosen cards are spent with the energy.
     [Theory]

@@ -52,13 +52,20 @@ public class LevelTests
         Assert.Equal(1, Time.timeScale);
     }
 
+    // The car's death opens its repair form, whose repair spends the car's cost and saves its HP.
     [Fact]
-    public void TheCarsDeathOpensTheRelivePanel()
+    public void TheCarsDeathOpensItsRepairWhichSpendsItsCostAndSavesItsHp()
     {
         Level(0, true);
+        TeachMgr.self.setTeachTimes(TeachEnum.Teach_Dead_UP, -2);
+        LItemManager.Instance.AddItem((int)ItemEnum.Coin, 1000);
         Game.Do("click Skip");
         Data.self.CurPlayer.SetReceiveAttack(Data.self.CurPlayer.curHp, Vector3.zero, false);
         Assert.Contains("panel PanelGameRelive(Clone) opened", Game.Do("wait 1"));
+        PanelGameRelive relive = PanelGameRelive.self;
+        Assert.Equal((true, true, false), (relive.btnRepair.gameObject.activeSelf, relive.btnUpLv.gameObject.activeSelf, relive.btnRepairAll.gameObject.activeSelf));
+        Game.Do("click btnRepair");
+        Assert.Equal((0, 110), (Game.Count(ItemEnum.Coin), LPlayerUtils.GetInt("Car0Hp")));
     }
 
     // Chapter 3 (60 s): a living player wins when the time is up, but not while a skill plays.

@@ -64,8 +64,15 @@ namespace UnityEngine
         internal static Dictionary<string, string> prefs;
 
         // Each value is kept as a type letter and its text, and the file is rewritten on every change.
-        static Dictionary<string, string> Prefs => prefs ??= File.Exists(EngineHost.PlayerPrefsPath)
-            ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(EngineHost.PlayerPrefsPath)) : new Dictionary<string, string>();
+        static Dictionary<string, string> Prefs => prefs ??= Read();
+
+        // As the engine does, a missing or unreadable file reads as empty; the next save writes a good one.
+        static Dictionary<string, string> Read()
+        {
+            if (!File.Exists(EngineHost.PlayerPrefsPath)) return new Dictionary<string, string>();
+            try { return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(EngineHost.PlayerPrefsPath)); }
+            catch (JsonException) { return new Dictionary<string, string>(); }
+        }
 
         static string Get(string key, char type) => Prefs.TryGetValue(key, out var v) && v[0] == type ? v.Substring(1) : null;
 
