@@ -649,26 +649,21 @@ public static class Program
             Call(p.skillBtn.skillBtn.gameObject, p, "SetReleaseSkills", 0);
             p.memberUseControl = Add<MemberUseControl>(Child(p.gameObject, "memberUseControl"));
             p.memberUseControl.memberBtnList = Enumerable.Range(0, Data.MaxRabbit).Select(i => Add<PlayMemberBtn>(Call(Child(p.memberUseControl.gameObject, "memberBtn" + i), p, "SetUseMember", i))).ToList();
-            // The top goal bar, on the HUD's task display: a group per goal with its counters (two digits where the bar resets
-            // them); the endless waves' group hidden until the endless mode shows it.
+            // The top goal bar, on the HUD's task display: a group per goal with its counters; the endless waves' group hidden until
+            // the endless mode shows it.
             TopTaskShow top = Add<TopTaskShow>(Child(p.gameObject, "taskTopShow"));
             p.taskTopShow = top.gameObject;
             top.taskShow = p.taskShow = Add<TaskShow>(Child(p.gameObject, "taskShow"));
             Func<string, Transform> group = name => Child(top.gameObject, name).transform;
-            Func<Transform, string, int, SpriteNumber> number = (parent, name, digits) =>
-            {
-                SpriteNumber counter = Add<SpriteNumber>(Child(parent.gameObject, name));
-                Children(counter.gameObject, "digit", digits);
-                return counter;
-            };
+            Func<Transform, string, SpriteNumber> number = (parent, name) => Add<SpriteNumber>(Child(parent.gameObject, name));
             top.saveCageTF = group("saveCageTF");
-            (top.saveCageNum, top.saveCageNumTarget) = (number(top.saveCageTF, "saveCageNum", 2), number(top.saveCageTF, "saveCageNumTarget", 0));
+            (top.saveCageNum, top.saveCageNumTarget) = (number(top.saveCageTF, "saveCageNum"), number(top.saveCageTF, "saveCageNumTarget"));
             top.killAnimalAllTF = group("killAnimalAllTF");
-            (top.killAnimalNum, top.killAnimalNumTarget) = (number(top.killAnimalAllTF, "killAnimalNum", 2), number(top.killAnimalAllTF, "killAnimalNumTarget", 0));
+            (top.killAnimalNum, top.killAnimalNumTarget) = (number(top.killAnimalAllTF, "killAnimalNum"), number(top.killAnimalAllTF, "killAnimalNumTarget"));
             top.killAnimalWaveTF = group("killAnimalWaveTF");
-            (top.killWaveNum, top.killWaveNumTarget) = (number(top.killAnimalWaveTF, "killWaveNum", 2), number(top.killAnimalWaveTF, "killWaveNumTarget", 0));
-            top.limitTimeNum = number(top.limitTimeTF = group("limitTimeTF"), "limitTimeNum", 0);
-            top.endLessWaveNum = number(top.endLessWaveTF = group("endLessWaveTF"), "endLessWaveNum", 0);
+            (top.killWaveNum, top.killWaveNumTarget) = (number(top.killAnimalWaveTF, "killWaveNum"), number(top.killAnimalWaveTF, "killWaveNumTarget"));
+            top.limitTimeNum = number(top.limitTimeTF = group("limitTimeTF"), "limitTimeNum");
+            top.endLessWaveNum = number(top.endLessWaveTF = group("endLessWaveTF"), "endLessWaveNum");
             top.endLessWaveTF.gameObject.SetActive(false);
         }),
         // A blank prefab per sheep (Driver with its Sheep, off until it rides) and per car (Vehicle with its boarding and
