@@ -686,6 +686,8 @@ public static class Program
                 }
             })).ToArray();
         }),
+        // The endless mode's start sign, hidden until the endless mode shows it.
+        [typeof(TaskShow)] = Part<TaskShow>(p => p.taskEndLessStart = Child(p.gameObject, "taskEndLessStart", false)),
         [typeof(SortCompent)] = Part<SortCompent>(p => p.roleLvTX = new[] { Add<Text>(Child(p.gameObject, "roleLvTX")) }),
         // The strip shows and hides the panel's own unlock, fragment, upgrade, max-level and repair buttons: one object each.
         [typeof(RoleBtnContrl)] = Part<RoleBtnContrl>(p =>
