@@ -245,10 +245,17 @@ public static class Program
         room.isEndAttackRoom = true;
         room.DoorTFs = Children(room.gameObject, "door", 2);
         Add<RoadSigns>(sign).icon = new[] { Child(sign, "icon") };
-        Add<Animator>(Child(station, "stationAni"));
+        // The station's controller: beTransform enters its intro, where StationAni hands control back once the intro is over.
+        Animator stationAni = Add<Animator>(Child(station, "stationAni"));
+        stationAni.transitions.Add(("beTransform", 1, "Transform"));
+        stationAni.behaviours.Add(("Transform", new StationAni()));
         Add<Station>(station);
         endLess.prefabList.AddRange(new[] { road, wave, sign, station });
-        Add<FollowC>(new GameObject("FollowC"));
+        // The follow car's controller, in its stand state from the start.
+        FollowC follow = Add<FollowC>(new GameObject("FollowC"));
+        follow.myAnimator = Add<Animator>(Child(follow.gameObject, "myAnimator"));
+        follow.myAnimator.Play("Stand");
+        follow.myAnimator.behaviours.Add(("Stand", new StandFollowC()));
     }
 
     // The prefab table: each path the scripts load and the script its root carries.
@@ -396,7 +403,10 @@ public static class Program
         [typeof(PanelSelectChapter)] = Part<PanelSelectChapter>(p =>
         {
             p.gameObject.SetActive(false);
-            p.btnYSQTF = Add<BtnYSQ>(Child(p.gameObject, "btnYSQTF")).transform;
+            BtnYSQ ysq = Add<BtnYSQ>(Child(p.gameObject, "btnYSQTF"));
+            // Its animator: Open enters the open state it waits for.
+            (ysq.myAnimator = Add<Animator>(Child(ysq.gameObject, "myAnimator"))).transitions.Add(("Open", 1, "RedParket_Open"));
+            p.btnYSQTF = ysq.transform;
             // Its button controller, on the same buttons as in the prefab (the endless button is only its own).
             BtnControlSelectChapter control = Add<BtnControlSelectChapter>(p.gameObject);
             foreach (FieldInfo field in typeof(BtnControlSelectChapter).GetFields().Where(f => f.FieldType == typeof(Button)))
@@ -611,24 +621,42 @@ public static class Program
             p.memberUseControl.memberBtnList = Enumerable.Range(0, Data.MaxRabbit).Select(i => Add<PlayMemberBtn>(Call(Child(p.memberUseControl.gameObject, "memberBtn" + i), p, "SetUseMember", i))).ToList();
         }),
         // A blank prefab per sheep (Driver with its Sheep, off until it rides) and per car (Vehicle with its boarding and
-        // landing springs; car 5 a car and a robot form).
+        // landing springs; car 5 a car and a robot form), each with the player's controller: the state scripts named
+        // <State>Player, car 5's car form its own (<State>Car5, its skill's loop SkillLoopCar5) in their place, its robot form
+        // its Ani_Robot6_<State> beside them.
         [typeof(GamePlayers)] = Part<GamePlayers>(p =>
         {
             p.players = Enumerable.Range(0, Data.MaxPlayer).Select(i => Prefab("GamePlayers/player" + i, root =>
             {
-                Add<Driver>(root).id = i;
+                Driver driver = Add<Driver>(root);
+                (driver.id, driver.myAnimator) = (i, Controller(root, typeof(Player.StateEnum), s => new[] { Script(s + "Player") }));
+                // Its rider's states, <State>OnCar.
+                foreach (Sheep.StateType state in Enum.GetValues(typeof(Sheep.StateType))) driver.myAnimator.transitions.Add(("StateI", (int)state, state + "OnCar"));
                 Add<Sheep>(root).enabled = false;
             })).ToArray();
             p.cars = Enumerable.Range(0, Data.MaxCar).Select(i => Prefab("GamePlayers/car" + i, root =>
             {
-                if (i != 5) Car(root, i);
+                if (i != 5) Car(root, i, s => new[] { Script(s + "Player") });
                 else
                 {
                     Player_CarAndRobot forms = Add<Player_CarAndRobot>(root);
-                    forms.playerCar = Car(Child(root, "playerCar"), i);
-                    forms.playerRobort = Car(Child(root, "playerRobort"), i);
+                    forms.playerCar = Car(Child(root, "playerCar"), i, s => new[] { Script((s == "Skill" ? "SkillLoop" : s) + "Car5") ?? Script(s + "Player") });
+                    forms.playerRobort = Car(Child(root, "playerRobort"), i, s => new[] { Script(s + "Player"), Script("Ani_Robot6_" + s) });
                 }
             })).ToArray();
+        }),
+        // A blank prefab per partner, with the partner's controller (the state scripts named <State>Rabbit, DeadRabbit on Death,
+        // SpecialIdleRabbit on IdleSpecial), and a born point per partner, about the player.
+        [typeof(RabbitMgr)] = Part<RabbitMgr>(p =>
+        {
+            p.allRabbit = Enumerable.Range(0, Data.MaxRabbit).Select(i => Prefab("RabbitMgr/rabbit" + i, root =>
+            {
+                RabbitBase rabbit = Add<RabbitBase>(root);
+                (rabbit.id, rabbit.myAnimator) = (i, Controller(root, typeof(RabbitBase.StateEnum), s => new[] { Script((s == "Death" ? "Dead" : s == "IdleSpecial" ? "SpecialIdle" : s) + "Rabbit") }));
+            }).GetComponent<RabbitBase>()).ToList();
+            p.bornTarParent = Child(p.gameObject, "bornTarParent").transform;
+            RabbitBornTra[][] born = Children(p.bornTarParent.gameObject, "born", Data.MaxRabbit).Select(t => new[] { Add<RabbitBornTra>(t.gameObject) }).ToArray();
+            (p.bornTarXtt, p.bornTarNtt, p.bornTarFtt, p.bornTarMtt, p.bornTarLtt, p.bornTarGoldXtt) = (born[0], born[1], born[2], born[3], born[4], born[5]);
         }),
         [typeof(SortCompent)] = Part<SortCompent>(p => p.roleLvTX = new[] { Add<Text>(Child(p.gameObject, "roleLvTX")) }),
         // The strip shows and hides the panel's own unlock, fragment, upgrade, max-level and repair buttons: one object each.
@@ -745,14 +773,32 @@ public static class Program
         return Enumerable.Range(0, count).Select(i => Child(parent, name + i, active).transform).ToArray();
     }
 
-    static Vehicle Car(GameObject gameObject, int id)
+    static Vehicle Car(GameObject gameObject, int id, Func<string, Type[]> scripts)
     {
         Vehicle car = Add<Vehicle>(gameObject);
-        car.id = id;
+        (car.id, car.myAnimator) = (id, Controller(gameObject, typeof(Player.StateEnum), scripts));
+        // Its attack's object, shown while it attacks.
+        car.curNormalAttack = Child(gameObject, "curNormalAttack", false).transform;
         car.upSpring = Add<Spring>(Child(Add<SpringPath>(Child(gameObject, "upSpringPath")).gameObject, "Spring"));
         car.downSpring = Add<Spring>(Child(Add<SpringPath>(Child(gameObject, "downSpringPath")).gameObject, "Spring"));
         return car;
     }
+
+    // An animator controller: StateI n enters the state named by the enum's n, which holds the state scripts of the
+    // classes given for its name.
+    static Animator Controller(GameObject gameObject, Type states, Func<string, Type[]> scripts)
+    {
+        Animator animator = Add<Animator>(Child(gameObject, "myAnimator"));
+        foreach (object state in Enum.GetValues(states))
+        {
+            animator.transitions.Add(("StateI", Convert.ToInt32(state), state.ToString()));
+            foreach (Type script in scripts(state.ToString()).Where(t => t != null)) animator.behaviours.Add((state.ToString(), (StateMachineBehaviour)Activator.CreateInstance(script)));
+        }
+        return animator;
+    }
+
+    // A game class by name, null when there is none.
+    static Type Script(string name) => typeof(Player).Assembly.GetType(name);
 
     // A prefab the inspector links: built as an asset, never alive until instantiated.
     static GameObject Prefab(string path, Action<GameObject> build)

@@ -101,9 +101,13 @@ public class EndlessTests
         Assert.True(EndLessModeMgr.Instance.transform.Find("Station").gameObject.activeSelf);
         Walk(20);
         Assert.False(PanelSupply.bePanelActive());
+        Assert.True(Data.self.CurPlayer.IsDisControl);
         Assert.Contains("panel PanelEndLessSupply(Clone) opened", Walk(20));
         Game.Do("wait 1", "click btnRepair", "wait 2");
         Assert.False(PanelSupply.bePanelActive());
+        // The station's intro over, the player has control again.
+        Game.Do("wait 8");
+        Assert.False(Data.self.CurPlayer.IsDisControl);
         Assert.Equal((int)Data.self._savePlayers[Data.self.curPlayerI].MaxHp, (int)Data.self.CurPlayer.curHp);
         Assert.Equal(0, Game.Count(ItemEnum.Coin) - Data.self.endLessRewardItemData[0]);
         Walk(60);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,7 +31,8 @@ public class LevelTests
         Assert.Contains("panel PanelSuccess(Clone) opened", Game.Do("wait 5", "click BtnTouch"));
     }
 
-    // Skipping the intro seats the sheep in its car; the HUD's attack, skill and partner reach it; quitting goes to the garage.
+    // Skipping the intro seats the sheep in its car; the HUD's attack (held, its object shown), skill (played and over, its
+    // cooldown running) and partner reach it; quitting goes to the garage.
     [Fact]
     public void TheHudsButtonsReachTheCarAndQuitLeavesTheLevel()
     {
@@ -38,11 +40,13 @@ public class LevelTests
         Game.Do("click Skip");
         Player car = Data.self.CurPlayer;
         Assert.Equal(("car0(Clone)", RoleType.T_Car), (car.name, car.curType));
-        Game.Do("press attackBtn");
-        Assert.True(car.isAttack);
-        Game.Do("release", "click skillBtn");
-        Assert.False(car.isAttack);
-        Assert.Equal(Player.StateEnum.Skill, car.curStateType);
+        Game.Do("press attackBtn", "wait 1");
+        Assert.Equal((Player.StateEnum.Attack, true), (car.curStateType, car.curNormalAttack.gameObject.activeSelf));
+        Game.Do("release");
+        Assert.Equal((Player.StateEnum.Move, false), (car.curStateType, car.curNormalAttack.gameObject.activeSelf));
+        Game.Do("click skillBtn");
+        Assert.Equal((Player.StateEnum.Move, false), (car.curStateType, Data.self.IsPlayerInSkill));
+        Assert.InRange(GamePanel.self.skillBtn.skillImgFill.fillAmount, 0.01f, 0.99f);
         Game.Do("click memberBtn0");
         Assert.True(GamePanel.self.memberUseControl.memberBtnList[0].useTimeFill.fillAmount > 0.5f);
         Game.Do("click pauseBtn", "click quitBtn");
@@ -61,18 +65,34 @@ public class LevelTests
         Assert.Contains("panel PanelGameRelive(Clone) opened", Game.Do("wait 1"));
     }
 
-    // Chapter 3 (60 s): a living player wins when the time is up, but not while a skill plays.
-    [Theory]
-    [InlineData("", true)]
-    [InlineData("click skillBtn", false)]
-    public void TheTimeLimitWinsTheLevelOnceNoSkillPlays(string action, bool wins)
+    // Chapter 3 (60 s): a skill ends back in Move, and a living player wins when the time is up.
+    [Fact]
+    public void TheTimeLimitWinsTheLevelAfterASkill()
     {
         Assert.Contains("scene Level3", Level(2, true));
-        Game.Do("click Skip", action, "wait 60");
+        Game.Do("click Skip", "click skillBtn");
+        Assert.Equal((Player.StateEnum.Move, false), (Data.self.CurPlayer.curStateType, Data.self.IsPlayerInSkill));
+        Game.Do("wait 60");
         Assert.True(ChapterMgr.self.CurLimitTm <= 0);
-        Assert.Equal(wins, Data.self.isGameWin);
+        Assert.True(Data.self.isGameWin);
         Game.Do("wait 5");
-        Assert.Equal(wins, PanelGameSuccess.bePanelActive());
+        Assert.True(PanelGameSuccess.bePanelActive());
+    }
+
+    // The sheep's own partner comes beside the car and leaves once beaten (at the end of its death); one not owned shows its tip.
+    [Fact]
+    public void APartnerComesBesideTheCarAndLeavesWhenBeaten()
+    {
+        Level(2, true);
+        Game.Do("click Skip", "click memberBtn0");
+        RabbitBase partner = RabbitMgr.Instance.rabbitList.Single();
+        Assert.Equal(("rabbit0(Clone)", RabbitBase.StateEnum.Move, Player.StateEnum.Move), (partner.name, partner.curStateType, Data.self.CurPlayer.curStateType));
+        partner.SetReceiveAttack(partner.curHp, Vector3.zero, false);
+        Game.Do("wait 2");
+        Assert.False(partner.gameObject.activeSelf);
+        Assert.Empty(RabbitMgr.Instance.rabbitList);
+        Game.Do("click memberBtn1");
+        Assert.True(GamePanel.self.memberUseControl.memberNoUseTip.activeSelf);
     }
 
     // Kills within 3 s of each other chain: 5 and 10 show their hit pictures, and past the last, every 5 more alternate them.

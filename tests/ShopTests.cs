@@ -80,4 +80,13 @@ public class ShopTests
         string[] opened = Regex.Matches(Game.Do("click btnBack"), @"panel (\S+)\(Clone\) opened").Select(m => m.Groups[1].Value).ToArray();
         Assert.Equal(offer == null ? new string[0] : new[] { offer }, opened);
     }
+
+    // The map's red packet (shown while payment pop-ups are on) moves, plays its opening and opens its gift.
+    [Fact]
+    public void TheMapsRedPacketOpensItsGift()
+    {
+        Game.Start(null, () => InitSet.self.popUpPayment = true);
+        Game.Do("click BtnBack", "click BtnBack", "click btnBack", "click btnStart", "wait 1", "click btnStart", "wait 3", "click btnStart", "wait 1");
+        Assert.Contains("panel PanelGifYSQ_20(Clone) opened", Game.Do("click btnYSQTF"));
+    }
 }

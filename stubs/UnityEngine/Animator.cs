@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine: Animator keeps its parameters and the state last played, whose normalized time runs with time, and enters the states its controller's transitions name; StateMachineBehaviour.
+// Stand-in for the Unity engine: Animator keeps its parameters and the state last played, whose normalized time runs with time, enters the states its controller's transitions name
+// and runs the state scripts (StateMachineBehaviour) of each layer's current state, its own copies of the controller's.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,10 +18,17 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<int, AnimatorStateInfo> layers = new Dictionary<int, AnimatorStateInfo>();
 
         // The controller stand-in, given by content: a parameter at a value enters a state on layer 0.
         public List<(string parameter, float value, string state)> transitions = new List<(string, float, string)>();
+
+        // Given by content: the scripts each state of the controller holds, one entry a script. Each animator runs its own copies.
+        public List<(string state, StateMachineBehaviour script)> behaviours = new List<(string, StateMachineBehaviour)>();
+        readonly Dictionary<StateMachineBehaviour, StateMachineBehaviour> copies = new Dictionary<StateMachineBehaviour, StateMachineBehaviour>();
+        // Per layer, the state whose scripts were entered, as last seen.
+        readonly Dictionary<int, AnimatorStateInfo> entered = new Dictionary<int, AnimatorStateInfo>();
 
         // Given by content: the states run on unscaled time, as a UI animator's do while the game is paused.
         public bool unscaledTime;
@@ -29,7 +38,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value ? 1 : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = 1;
+        public void SetTrigger(string name) { parameters[name] = 1; triggers.Add(name); }
         public void ResetTrigger(string name) => parameters[name] = 0;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v != 0;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? (int)v : 0;
@@ -51,13 +60,44 @@ namespace UnityEngine
         {
             foreach (var layer in new List<int>(layers.Keys)) layers[layer] = new AnimatorStateInfo { name = layers[layer].name };
             if (!layers.ContainsKey(0)) layers[0] = new AnimatorStateInfo { name = "" };
+            entered.Clear();
         }
 
         internal void Advance(float deltaTime)
         {
+            // A parameter never set has its default, 0; a trigger is used up by the transition it fires.
             foreach (var t in transitions)
-                if (parameters.TryGetValue(t.parameter, out var v) && v == t.value && GetCurrentAnimatorStateInfo(0).name != t.state) Play(t.state, 0, 0);
+                if ((parameters.TryGetValue(t.parameter, out var v) ? v : 0) == t.value && GetCurrentAnimatorStateInfo(0).name != t.state)
+                {
+                    Play(t.state, 0, 0);
+                    if (triggers.Remove(t.parameter)) parameters[t.parameter] = 0;
+                }
             foreach (var layer in new List<int>(layers.Keys)) layers[layer] = new AnimatorStateInfo { name = layers[layer].name, time = layers[layer].time + deltaTime * speed };
+            // The scripts: OnStateExit of the state left and OnStateEnter of the state entered, else OnStateUpdate of the current one.
+            foreach (var layer in new List<int>(layers.Keys))
+            {
+                var state = layers[layer];
+                bool stays = entered.TryGetValue(layer, out var last) && last.name == state.name;
+                entered[layer] = state;
+                if (stays) Run(state.name, b => b.OnStateUpdate(this, state, layer));
+                else
+                {
+                    if (last.name != null) Run(last.name, b => b.OnStateExit(this, last, layer));
+                    Run(state.name, b => b.OnStateEnter(this, state, layer));
+                }
+            }
+        }
+
+        // A state's scripts, as the engine calls them: an exception is logged and the others go on.
+        void Run(string state, Action<StateMachineBehaviour> call)
+        {
+            foreach (var (name, script) in behaviours.ToArray())
+            {
+                if (name != state) continue;
+                if (!copies.TryGetValue(script, out var own)) copies[script] = own = (StateMachineBehaviour)script.Copy();
+                try { call(own); }
+                catch (Exception e) { Debug.LogError(e); }
+            }
         }
     }
 
