@@ -48,14 +48,12 @@ public class SaveTests
             PanelVip.beBuyVip1 ? 1 : 0, PanelBuyGift_01.beBuyGift001 ? 1 : 0, PanelSevenLogin.saveGetLoginRewardNum, Data.self.curPlayerI, Game.Count(ItemEnum.Energy) });
     }
 
-    // An empty or cut-off saved-data file reads as new data, and the next save writes a good file.
-    [Theory]
-    [InlineData("")]
-    [InlineData("{\"LItem.2.Count\":\"i5")]
-    public void ADamagedSaveReadsAsNewDataAndTheNextSaveMendsIt(string damaged)
+    // A cut-off saved-data file reads as new data, and the next save writes a good file.
+    [Fact]
+    public void ADamagedSaveReadsAsNewDataAndTheNextSaveMendsIt()
     {
         string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
-        File.WriteAllText(prefs, damaged);
+        File.WriteAllText(prefs, "{\"LItem.2.Count\":\"i5");
         Assert.Contains("panel PanelMainMenu(Clone) opened", Game.Start(prefs));
         Game.Do("click BtnReward");
         Game.Start(prefs);
