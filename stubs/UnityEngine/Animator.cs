@@ -72,11 +72,10 @@ namespace UnityEngine
                     Play(t.state, 0, 0);
                     if (triggers.Remove(t.parameter)) parameters[t.parameter] = 0;
                 }
-            foreach (var layer in new List<int>(layers.Keys)) layers[layer] = new AnimatorStateInfo { name = layers[layer].name, time = layers[layer].time + deltaTime * speed };
-            // The scripts: OnStateExit of the state left and OnStateEnter of the state entered, else OnStateUpdate of the current one.
+            // Each layer's state advances; then its scripts: OnStateExit of the state left and OnStateEnter of the state entered, else OnStateUpdate of the current one.
             foreach (var layer in new List<int>(layers.Keys))
             {
-                var state = layers[layer];
+                var state = layers[layer] = new AnimatorStateInfo { name = layers[layer].name, time = layers[layer].time + deltaTime * speed };
                 bool stays = entered.TryGetValue(layer, out var last) && last.name == state.name;
                 entered[layer] = state;
                 if (stays) Run(state.name, b => b.OnStateUpdate(this, state, layer));
