@@ -95,6 +95,12 @@ public static class Program
             // Nothing pressed: nothing to let go.
             case "release":
                 return "";
+            case "type":
+                string[] typed = argument.Split(' ', 2);
+                InputField field = Find(typed[0])?.GetComponent<InputField>();
+                if (field == null) return "no active input field named " + typed[0] + "\n";
+                field.text = typed.Length > 1 ? typed[1] : "";
+                break;
             case "back":
                 EngineHost.PressKey(KeyCode.Escape);
                 break;
@@ -107,7 +113,7 @@ public static class Program
             case "":
                 return "";
             default:
-                return "commands: click NAME, press NAME [left|right], release, back, wait SECONDS, screen, quit\n";
+                return "commands: click NAME, press NAME [left|right], release, type NAME TEXT, back, wait SECONDS, screen, quit\n";
         }
         Frames(Settle);
         return EngineHost.QuitRequested ? "the game quit\n" : "";
@@ -428,7 +434,10 @@ public static class Program
         [typeof(SpringPath)] = Part<SpringPath>(p => p.pathPointTFs = Children(p.gameObject, "point", 2)),
         [typeof(PanelMainMenu)] = Part<PanelMainMenu>(p =>
         {
+            // The CD-key panel: its key field and the buttons the inspector wires to its methods.
             p.cdKeyPanel = Add<CDKeyPanel>(Child(p.gameObject, "cdKeyPanel", false));
+            p.cdKeyPanel.keyInput = Add<InputField>(Child(p.cdKeyPanel.gameObject, "keyInput"));
+            Buttons(p.cdKeyPanel, "BtnOK", "BtnBack");
             // The 360 button is the object its channel check shows, with the channel's texture.
             p.btn360TF = (p.btn360 = Child(p.gameObject, "btn360")).AddComponent<RawImage>().transform;
         }),

@@ -46,8 +46,6 @@ public class MainMenuTests
         Assert.Contains("no activity page", Game.Do("click btnActivity"));
         Assert.Contains("no customer service page", Game.Do("click btnService"));
         Assert.Contains("no mail page", Game.Do("click btnEmail"));
-        Game.Do("click btnCDKey");
-        Assert.True(PanelMainMenu.self.cdKeyPanel.gameObject.activeSelf);
         Assert.Contains("panel PanelSevenLogin(Clone) opened", Game.Do("click btnLogin", "click btnBack"));
         Game.Do("click btnOption", "click BtnHelp");
         Assert.True(PanelGameOption.self.panelHelp.gameObject.activeSelf);
@@ -64,6 +62,21 @@ public class MainMenuTests
     }
 
     // The 360 button shows on the 360 channels, the lottery when the server switch allows it.
+    // The typed key is redeemed and the panel closes; its back button closes it with no call.
+    [Fact]
+    public void TheCDKeyPanelRedeemsTheTypedKey()
+    {
+        Game.Start();
+        Game.Do(PastStartUpPanels, PastStartUpPanels, "click btnBack");
+        CDKeyPanel panel = PanelMainMenu.self.cdKeyPanel;
+        Assert.Contains("no server to redeem ABC123", Game.Do("click btnCDKey", "type keyInput ABC123", "click BtnOK"));
+        Assert.False(panel.gameObject.activeSelf);
+        Game.Do("click btnCDKey");
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.DoesNotContain("redeem", Game.Do("click BtnBack"));
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
     [Fact]
     public void ChannelAndServerSwitchesShowThe360AndLotteryButtons()
     {

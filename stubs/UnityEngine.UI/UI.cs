@@ -50,6 +50,13 @@ namespace UnityEngine.UI
         }
     }
 
+    public class InputField : Selectable
+    {
+        private string m_Text = "";
+
+        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+    }
+
     public class CanvasScaler : UIBehaviour
     {
         public float matchWidthOrHeight { get; set; }
