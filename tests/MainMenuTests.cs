@@ -61,7 +61,6 @@ public class MainMenuTests
         Assert.Contains("the game quit", Game.Do(PastStartUpPanels, PastStartUpPanels, "click btnBack", "back"));
     }
 
-    // The 360 button shows on the 360 channels, the lottery when the server switch allows it.
     // The typed key is redeemed and the panel closes; its back button closes it with no call.
     [Fact]
     public void TheCDKeyPanelRedeemsTheTypedKey()
@@ -77,6 +76,7 @@ public class MainMenuTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
+    // The 360 button shows on the 360 channels, the lottery when the server switch allows it.
     [Fact]
     public void ChannelAndServerSwitchesShowThe360AndLotteryButtons()
     {
