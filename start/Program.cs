@@ -528,7 +528,13 @@ public static class Program
             // Hidden until a step opens it (SetTeachEnum shows it, setHideTeach hides it).
             p.gameObject.SetActive(false);
         }),
-        [typeof(PanelLucky)] = Part<PanelLucky>(p => Add<LuckyData>(p.gameObject)),
+        // Its rates buttons, wired to BtnGaiLv with 0 (normal) and 1 (special).
+        [typeof(PanelLucky)] = Part<PanelLucky>(p =>
+        {
+            Add<LuckyData>(p.gameObject);
+            for (int i = 0; i < 2; i++) Call(Child(p.gameObject, "BtnGaiLv" + i), p, "BtnGaiLv", i);
+        }),
+        [typeof(PanelLuckyGaiLv)] = Part<PanelLuckyGaiLv>(p => Buttons(p, "BtnBack")),
         // A slot for each reward of the largest draw (LuckyData's findNums 10).
         [typeof(PanelLuckyGet)] = Part<PanelLuckyGet>(p =>
         {
@@ -618,12 +624,22 @@ public static class Program
             p.repairRoleAni = Add<Animator>(Child(p.gameObject, "repairRoleAni"));
             p.BgAni.unscaledTime = p.repairRoleAni.unscaledTime = true;
         }),
-        // Play again (the button its reveal shows) and back to the garage.
+        // Its button controller: play again (the button its reveal shows) and back to the garage are the panel's, unlock, upgrade
+        // and repair its settlement strip's. The VIP button.
         [typeof(PanelEndLessSettle)] = Part<PanelEndLessSettle>(p =>
         {
-            Buttons(p, "BtnNext", "BtnBack");
-            p.btnNextTF = p.transform.Find("BtnNext");
+            Buttons(p, "BtnVip");
+            BtnControlEndLessSettle control = Add<BtnControlEndLessSettle>(p.gameObject);
+            p.btnNextTF = (control.btnNext = Add<Button>(Child(p.gameObject, "BtnNext"))).transform;
+            control.btnBack = Add<Button>(Child(p.gameObject, "BtnBack"));
+            SettleBtnContrl strip = p.settleBtnContrl = Add<SettleBtnContrl>(Child(p.gameObject, "settleBtnContrl"));
+            control.btnUnLock = Add<Button>((strip.btnUnLock = Add<ShowCostBtn>(Child(strip.gameObject, "btnUnLock"))).gameObject);
+            control.btnUpLV = Add<Button>((strip.btnUpLv = Add<ShowCostBtn>(Child(strip.gameObject, "btnUpLv"))).gameObject);
+            control.btnRepair = Add<Button>((strip.btnRepair = Add<ShowCostBtn>(Child(strip.gameObject, "btnRepair"))).gameObject);
         }),
+        // The win and fail screens' VIP button.
+        [typeof(PanelGameSuccess)] = Part<PanelGameSuccess>(p => Buttons(p, "BtnVip")),
+        [typeof(PanelGameFail)] = Part<PanelGameFail>(p => Buttons(p, "BtnVip")),
         [typeof(PanelStoryDialog)] = Part<PanelStoryDialog>(p =>
         {
             Buttons(p, "BtnTouch");

@@ -57,6 +57,15 @@ public class EndlessTests
         Assert.False(Data.self.endlessMode);
     }
 
+    // Once the settlement has shown all, its button controller takes the strip's upgrade to the upgrade panel.
+    [Fact]
+    public void TheSettlementsUpgradeButtonOpensTheUpgradePanel()
+    {
+        StartEndless();
+        Game.Do("click pauseBtn", "click quitBtn", "click btnOK", "wait 6");
+        Assert.Contains("panel PanelUpdate(Clone) opened", Game.Do("click btnUpLv"));
+    }
+
     // Diamonds come only after a boss wave: the first boss wave's for sure, and it is saved so the next game rolls for it.
     [Fact]
     public void ABossWavesChestPaysItsDiamonds()
