@@ -58,6 +58,8 @@ public static class Program
     {
         string[] words = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         string verb = words.Length > 0 ? words[0] : "", argument = words.Length > 1 ? words[1].Trim() : "";
+        // A press's or a swipe's object and side.
+        string side = argument.EndsWith(" left") ? "left" : argument.EndsWith(" right") ? "right" : "", name = argument.Substring(0, argument.Length - side.Length).Trim();
         switch (verb)
         {
             case "click":
@@ -77,7 +79,6 @@ public static class Program
                 }
                 break;
             case "press":
-                string side = argument.EndsWith(" left") ? "left" : argument.EndsWith(" right") ? "right" : "", name = argument.Substring(0, argument.Length - side.Length).Trim();
                 held = Find(name);
                 if (held == null) return "no active object named " + name + "\n";
                 touch = Touch(held, side);
@@ -85,6 +86,18 @@ public static class Program
                 Press(held, ExecuteEvents.pointerDownHandler);
                 Press(held, ExecuteEvents.initializePotentialDrag);
                 EngineHost.PointerHeld = true;
+                break;
+            // A finger down at the object's centre drags to its side and lifts there.
+            case "swipe":
+                GameObject area = Find(name);
+                if (area == null) return "no active object named " + name + "\n";
+                touch = Touch(area, "");
+                Press(area, ExecuteEvents.pointerDownHandler);
+                Press(area, ExecuteEvents.beginDragHandler);
+                touch = Touch(area, side);
+                Press(area, ExecuteEvents.dragHandler);
+                Press(area, ExecuteEvents.endDragHandler);
+                Press(area, ExecuteEvents.pointerUpHandler);
                 break;
             case "release" when held != null:
                 EngineHost.PointerHeld = false;
@@ -113,7 +126,7 @@ public static class Program
             case "":
                 return "";
             default:
-                return "commands: click NAME, press NAME [left|right], release, type NAME TEXT, back, wait SECONDS, screen, quit\n";
+                return "commands: click NAME, press NAME [left|right], release, swipe NAME left|right, type NAME TEXT, back, wait SECONDS, screen, quit\n";
         }
         Frames(Settle);
         return EngineHost.QuitRequested ? "the game quit\n" : "";
@@ -127,11 +140,12 @@ public static class Program
     }
 
     // Where a press touches: objects have no screen rect here, so at the object's position taken as screen pixels, or left or right
-    // of it by half the move pad's radius (150 of the 960 units across the screen that the pad measures in).
+    // of it by half the move pad's radius (150 of the 960 units across the screen that the pad measures in). The pointer moves there.
     static PointerEventData Touch(GameObject target, string side)
     {
         float offset = side == "left" ? -150 : side == "right" ? 150 : 0;
-        return new PointerEventData(EventSystem.current) { position = (Vector2)target.transform.position + new Vector2(offset * UnityEngine.Screen.width / 960, 0) };
+        EngineHost.PointerPosition = (Vector2)target.transform.position + new Vector2(offset * UnityEngine.Screen.width / 960, 0);
+        return new PointerEventData(EventSystem.current) { position = EngineHost.PointerPosition };
     }
 
     // The active objects as an indented tree, with their Text values and which are buttons.
@@ -419,6 +433,10 @@ public static class Program
             {
                 UiDriver driver = Add<UiDriver>(Child(p.gameObject, "driver" + i, false));
                 driver.roleName = (RoleName)(i + 1);
+                // Its controller: StateI n enters its idle (0), its idle in the car (31), or the clip it plays once and waits on:
+                // the greeting UI_come (Happy), the special idle UI_IdleSpecial (Special), with the partner UI_interact (Rabbit_Come).
+                Animator animator = Add<Animator>(Child(driver.gameObject, "myAnimator"));
+                foreach ((int state, string clip) in new[] { (0, "UI_Idle"), (31, "UI_CarIdle"), (39, "UI_come"), (40, "UI_IdleSpecial"), (41, "UI_interact") }) animator.transitions.Add(("StateI", state, clip));
                 return driver;
             }).ToList();
             // Each car has its default seat, entry 0 of its seat list.
@@ -428,8 +446,14 @@ public static class Program
                 vehicle.driverParentInfoLst.Add(new DriverParentInfo());
                 return vehicle;
             }).ToList();
-            p.rabbitCreate = Children(p.gameObject, "rabbit", Data.MaxRabbit, false).ToList();
+            p.rabbitCreate = Children(p.gameObject, "rabbit", Data.MaxRabbit, false).Select(t => Add<UiRabbit>(t.gameObject).transform).ToList();
             p.rabbitPosTFs = Children(p.gameObject, "rabbitPos", Data.MaxRabbit);
+        }),
+        // The slide area's EventTrigger entries: begin-drag, drag and pointer-click.
+        [typeof(SlideEventTrigger)] = Part<SlideEventTrigger>(p =>
+        {
+            InspectorPress entries = p.gameObject.AddComponent<InspectorPress>();
+            (entries.target, entries.beginDrag, entries.drag, entries.click) = (p, "SetBeginDrag", "SetDrag", "PointClick");
         }),
         [typeof(SpringPath)] = Part<SpringPath>(p => p.pathPointTFs = Children(p.gameObject, "point", 2)),
         [typeof(PanelMainMenu)] = Part<PanelMainMenu>(p =>
@@ -466,9 +490,11 @@ public static class Program
             p.cardNums = Enumerable.Range(0, 3).Select(i => Add<Text>(Child(p.gameObject, "cardNum" + i))).ToArray();
             p.cardUses = Children(p.gameObject, "cardUse", 3, false);
         }),
-        // One look per partner, and its button the inspector wires to BtnSelect(i).
+        // One look per partner, and its button the inspector wires to BtnSelect(i); the partners' show, a place for each.
         [typeof(PanelSelectMember)] = Part<PanelSelectMember>(p =>
         {
+            p.roleUIShow = Add<RoleUIShow>(Child(p.gameObject, "roleUIShow"));
+            (p.roleUIShow.roleType, p.roleUIShow.rabbitPos) = (RoleType.T_Rabbit, Children(p.roleUIShow.gameObject, "rabbitPos", Data.MaxRabbit));
             p.memberUIShows = Enumerable.Range(0, Data.MaxRabbit).Select(i => new PanelSelectMember.MemberUIShow()).ToArray();
             for (int i = 0; i < Data.MaxRabbit; i++) Call(Child(p.gameObject, "BtnSelect" + i), p, "BtnSelect", i);
         }),
@@ -933,14 +959,23 @@ public static class Program
     }
 }
 
-// An EventTrigger's pointer-down and pointer-up calls as the inspector stores them.
-public class InspectorPress : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+// An EventTrigger's entries as the inspector stores them: the method each event calls, given the event's data where it takes it.
+public class InspectorPress : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IPointerClickHandler
 {
     public MonoBehaviour target;
-    public string down, up;
+    public string down, up, beginDrag, drag, click;
 
-    public void OnPointerDown(PointerEventData eventData) => target.GetType().GetMethod(down).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
-    public void OnPointerUp(PointerEventData eventData) => target.GetType().GetMethod(up).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+    public void OnPointerDown(PointerEventData eventData) => Call(down, eventData);
+    public void OnPointerUp(PointerEventData eventData) => Call(up, eventData);
+    public void OnBeginDrag(PointerEventData eventData) => Call(beginDrag, eventData);
+    public void OnDrag(PointerEventData eventData) => Call(drag, eventData);
+    public void OnPointerClick(PointerEventData eventData) => Call(click, eventData);
+
+    void Call(string method, BaseEventData eventData)
+    {
+        MethodInfo called = method == null ? null : target.GetType().GetMethod(method);
+        called?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, called.GetParameters().Length == 0 ? null : new object[] { eventData }, null);
+    }
 }
 
 // A scroll view's value-changed call as the inspector stores it: the method called, after the frame's updates, when its content has moved.

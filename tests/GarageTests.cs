@@ -61,6 +61,29 @@ public class GarageTests
         Assert.Equal((1, 0), (LItemManager.Instance.GetItem(32).Count, LItemManager.Instance.GetItem(33).Count));
     }
 
+    // The sheep screen's slide area: a swipe left shows the next sheep, as btnRight does, and right the one before; a tap plays
+    // the shown sheep's special animation.
+    [Fact]
+    public void TheSlideAreaTurnsTheSheepAndATapPlaysItsSpecialAnimation()
+    {
+        Menu();
+        Game.Do("click btnStart", "wait 3", "swipe slideEventTrigger left", "wait 3");
+        Assert.Equal(1, Data.self.curPlayerI);
+        Game.Do("swipe slideEventTrigger right", "wait 3");
+        Entered special = new Entered();
+        PanelCarport.self.driverList[0].GetComponentInChildren<Animator>().behaviours.Add(("UI_IdleSpecial", special));
+        Game.Do("click slideEventTrigger");
+        Assert.Equal(1, special.count[0]);
+    }
+
+    // Counts the entries into the state that holds it (its copies share the count).
+    class Entered : StateMachineBehaviour
+    {
+        public int[] count = { 0 };
+
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) => count[0]++;
+    }
+
     [Fact]
     public void TheMapShowsSavedProgressAndStarsAndStartPlaysTheNextChapter()
     {

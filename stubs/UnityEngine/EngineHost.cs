@@ -54,6 +54,8 @@ namespace UnityEngine
         // The live objects, in the order they were made.
         public static IReadOnlyList<GameObject> Objects => objects;
         public static bool PointerHeld { get; set; }
+        // Where the pointer is, in screen pixels.
+        public static Vector2 PointerPosition { get; set; }
         public static bool QuitRequested { get; private set; }
 
         // The player going to the background and back: the scripts get OnApplicationFocus and OnApplicationPause.
@@ -159,6 +161,7 @@ namespace UnityEngine
             keys.Clear();
             pressed.Clear();
             PointerHeld = false;
+            PointerPosition = Vector2.zero;
             assets.Clear();
             Time.time = Time.unscaledTime = Time.unscaledDeltaTime = Time.delta = fixedTime = 0;
             Time.frameCount = 0;

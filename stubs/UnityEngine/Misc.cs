@@ -118,7 +118,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => EngineHost.keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => EngineHost.keys.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && EngineHost.PointerHeld;
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition => EngineHost.PointerPosition;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
     }
