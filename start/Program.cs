@@ -754,14 +754,24 @@ public static class Program
         }),
         // The endless mode's start sign, hidden until the endless mode shows it.
         [typeof(TaskShow)] = Part<TaskShow>(p => p.taskEndLessStart = Child(p.gameObject, "taskEndLessStart", false)),
-        // A blank prefab per partner, with the partner's controller (the state scripts named <State>Rabbit, DeadRabbit on Death,
-        // SpecialIdleRabbit on IdleSpecial), and a born point per partner, about the player.
+        // A blank prefab per partner, of the partner's own class (0 RabbitXyy to 5 RabbitGoldXyy, as its born points name it), with
+        // the partner's controller: on each state its own state script where it has one (<State><letter>tt: Death DeadStart or
+        // Dead, DeadMid DeadLoop), else the shared one (<State>Rabbit: Death DeadRabbit, IdleSpecial SpecialIdleRabbit); and a born
+        // point per partner, about the player.
         [typeof(RabbitMgr)] = Part<RabbitMgr>(p =>
         {
+            Type[] partners = { typeof(RabbitXyy), typeof(RabbitNyy), typeof(RabbitFyy), typeof(RabbitMyy), typeof(RabbitLyy), typeof(RabbitGoldXyy) };
             p.allRabbit = Enumerable.Range(0, Data.MaxRabbit).Select(i => Prefab("RabbitMgr/rabbit" + i, root =>
             {
-                RabbitBase rabbit = Add<RabbitBase>(root);
-                (rabbit.id, rabbit.myAnimator) = (i, Controller(root, typeof(RabbitBase.StateEnum), s => new[] { Script((s == "Death" ? "Dead" : s == "IdleSpecial" ? "SpecialIdle" : s) + "Rabbit") }));
+                RabbitBase rabbit = (RabbitBase)AddMethod.MakeGenericMethod(partners[i]).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { root }, null);
+                // The point its shots and bombs leave from.
+                rabbit.shootpoint = new[] { Child(root, "shootpoint") };
+                string letter = partners[i].Name.Substring(6, partners[i].Name.Length - 8);
+                (rabbit.id, rabbit.myAnimator) = (i, Controller(root, typeof(RabbitBase.StateEnum), s =>
+                {
+                    string[] names = s switch { "Death" => new[] { "DeadStart", "Dead" }, "DeadMid" => new[] { "DeadLoop" }, "IdleSpecial" => new[] { "SpecialIdle" }, _ => new[] { s } };
+                    return new[] { names.Select(n => Script(n + letter + "tt")).FirstOrDefault(t => t != null) ?? Script(names.Last() + "Rabbit") };
+                }));
             }).GetComponent<RabbitBase>()).ToList();
             p.bornTarParent = Child(p.gameObject, "bornTarParent").transform;
             RabbitBornTra[][] born = Children(p.bornTarParent.gameObject, "born", Data.MaxRabbit).Select(t => new[] { Add<RabbitBornTra>(t.gameObject) }).ToArray();

@@ -5,12 +5,14 @@ using Xunit;
 public class LevelTests
 {
     // From the main menu of a saved game past the level tutorials and the chapters before (and, with firstSkip, past one
-    // level's intro): the sheep's, the car's and the map's Start, then the goal screen's Start; the level-start dialog is read.
-    static string Level(int chapter, bool firstSkip = false)
+    // level's intro, with a partner owned): the sheep's, the car's and the map's Start, then the goal screen's Start; the level-start
+    // dialog is read.
+    static string Level(int chapter, bool firstSkip = false, int? partner = null)
     {
         Game.Start();
         foreach (TeachEnum step in new[] { TeachEnum.Teach_Move, TeachEnum.Teach_Attack, TeachEnum.Teach_Skill, TeachEnum.召唤伙伴, TeachEnum.第一关目标牌前 }) TeachMgr.self.setTeachTimes(step, -2);
         if (firstSkip) LPlayerUtils.Save("FirstSkip", 1);
+        if (partner != null) LItemManager.Instance.AddItem(30 + partner.Value, 1);
         LItemManager.Instance.AddItem(4, chapter);
         return Game.Do("click BtnBack", "click BtnBack", "click btnBack", "click btnStart", "wait 1", "click btnStart", "wait 3", "click btnStart", "wait 1", "click btnStart", "click btnStart", "wait 2", "click BtnTouch");
     }
@@ -100,6 +102,21 @@ public class LevelTests
         Assert.Empty(RabbitMgr.Instance.rabbitList);
         Game.Do("click memberBtn1");
         Assert.True(GamePanel.self.memberUseControl.memberNoUseTip.activeSelf);
+    }
+
+    // Partner 4 is its own class, with its own death scripts: beaten, it drops its balloon, comes down to its death's end and leaves.
+    [Fact]
+    public void PartnerFourGoesThroughItsOwnThreeDeathStatesAndLeaves()
+    {
+        Level(2, true, 4);
+        Game.Do("click Skip", "click memberBtn4");
+        RabbitLyy partner = Assert.IsType<RabbitLyy>(RabbitMgr.Instance.rabbitList.Single());
+        partner.SetReceiveAttack(partner.curHp, Vector3.zero, false);
+        Game.Do("wait 1.5");
+        Assert.Equal((RabbitBase.StateEnum.DeadEnd, false, true), (partner.curStateType, partner.qiqiuObj.activeSelf, partner.gameObject.activeSelf));
+        Game.Do("wait 1");
+        Assert.False(partner.gameObject.activeSelf);
+        Assert.Empty(RabbitMgr.Instance.rabbitList);
     }
 
     // The move pad, pressed on its right or left side, walks the player on or back; a release with nothing pressed does nothing.
