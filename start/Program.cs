@@ -444,6 +444,9 @@ public static class Program
             {
                 UiVehicle vehicle = Add<UiVehicle>(Child(p.gameObject, "vehicle" + i, false));
                 vehicle.driverParentInfoLst.Add(new DriverParentInfo());
+                // Its controller: StateI 0 its idle, 39 and 40 the greeting and the special idle it plays once and waits on.
+                Animator animator = vehicle.myAnimator = Add<Animator>(Child(vehicle.gameObject, "myAnimator"));
+                foreach ((int state, string clip) in new[] { (0, "UI_Idle"), (39, "UI_come"), (40, "UI_IdleSpecial") }) animator.transitions.Add(("StateI", state, clip));
                 return vehicle;
             }).ToList();
             p.rabbitCreate = Children(p.gameObject, "rabbit", Data.MaxRabbit, false).Select(t => Add<UiRabbit>(t.gameObject).transform).ToList();
