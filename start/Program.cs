@@ -766,7 +766,7 @@ public static class Program
             Type[] partners = { typeof(RabbitXyy), typeof(RabbitNyy), typeof(RabbitFyy), typeof(RabbitMyy), typeof(RabbitLyy), typeof(RabbitGoldXyy) };
             p.allRabbit = Enumerable.Range(0, Data.MaxRabbit).Select(i => Prefab("RabbitMgr/rabbit" + i, root =>
             {
-                RabbitBase rabbit = (RabbitBase)AddMethod.MakeGenericMethod(partners[i]).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { root }, null);
+                RabbitBase rabbit = (RabbitBase)AddScript(partners[i], root);
                 // The point its shots and bombs leave from.
                 rabbit.shootpoint = new[] { Child(root, "shootpoint") };
                 string letter = partners[i].Name.Substring(6, partners[i].Name.Length - 8);
@@ -864,6 +864,12 @@ public static class Program
         return component;
     }
 
+    // Add<T> for a type known only when the program runs.
+    static Component AddScript(Type type, GameObject gameObject)
+    {
+        return (Component)AddMethod.MakeGenericMethod(type).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { gameObject }, null);
+    }
+
     // A panel's fields typed as a game script, wired as in the prefab: to the script on the object or a parent,
     // else to a child named after the field that carries the script, wired the same way.
     static void Wire()
@@ -876,7 +882,7 @@ public static class Program
                 if (type.Assembly == typeof(UiMgr).Assembly && type.IsSubclassOf(typeof(Component)) && !type.IsAbstract && !field.IsDefined(typeof(NonSerializedAttribute))
                     && (field.IsPublic || field.IsDefined(typeof(SerializeField))) && (Object)field.GetValue(made[i]) == null)
                 {
-                    field.SetValue(made[i], Parent(made[i].transform, type) ?? AddMethod.MakeGenericMethod(type).Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { Child(made[i].gameObject, field.Name) }, null));
+                    field.SetValue(made[i], Parent(made[i].transform, type) ?? AddScript(type, Child(made[i].gameObject, field.Name)));
                 }
             }
         }
