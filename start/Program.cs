@@ -429,16 +429,15 @@ public static class Program
             foreach (PanelCarport.CameraChange state in Enum.GetValues(typeof(PanelCarport.CameraChange))) p.cameraAnimator.transitions.Add(("StateI", (int)state, state.ToString()));
             p.driverMovePath = Add<SpringPath>(Child(p.gameObject, "driverMovePath"));
             p.driverMoveBackPath = Add<SpringPath>(Child(p.gameObject, "driverMoveBackPath"));
-            p.driverCreate = Enumerable.Range(0, Data.MaxPlayer).Select(i =>
+            // The sheep are prefabs, so each clone wakes and takes its animator when it is made.
+            p.driverCreate = Enumerable.Range(0, Data.MaxPlayer).Select(i => Prefab("PanelCarport/driver" + i, root =>
             {
-                UiDriver driver = Add<UiDriver>(Child(p.gameObject, "driver" + i, false));
-                driver.roleName = (RoleName)(i + 1);
+                Add<UiDriver>(root).roleName = (RoleName)(i + 1);
                 // Its controller: StateI n enters its idle (0), its idle in the car (31), or the clip it plays once and waits on:
                 // the greeting UI_come (Happy), the special idle UI_IdleSpecial (Special), with the partner UI_interact (Rabbit_Come).
-                Animator animator = Add<Animator>(Child(driver.gameObject, "myAnimator"));
+                Animator animator = Add<Animator>(Child(root, "myAnimator"));
                 foreach ((int state, string clip) in new[] { (0, "UI_Idle"), (31, "UI_CarIdle"), (39, "UI_come"), (40, "UI_IdleSpecial"), (41, "UI_interact") }) animator.transitions.Add(("StateI", state, clip));
-                return driver;
-            }).ToList();
+            }).GetComponent<UiDriver>()).ToList();
             // Each car has its default seat, entry 0 of its seat list.
             p.vehicleCreate = Enumerable.Range(0, Data.MaxCar).Select(i =>
             {

@@ -41,19 +41,21 @@ public static class Game
         return work;
     }
 
-    // What the program prints (its own lines and the game's log) while the action runs on the main thread.
+    // What the program prints (its own lines and the game's log, errors included) while the action runs on the main thread.
     static string Printed(Action action)
     {
-        TextWriter console = Console.Out;
+        (TextWriter console, TextWriter errors) = (Console.Out, Console.Error);
         StringWriter printed = new StringWriter();
         ExceptionDispatchInfo failure = null;
         Console.SetOut(printed);
+        Console.SetError(printed);
         using (ManualResetEventSlim done = new ManualResetEventSlim())
         {
             mainThread.Add(() => { try { action(); } catch (Exception e) { failure = ExceptionDispatchInfo.Capture(e); } finally { done.Set(); } });
             done.Wait();
         }
         Console.SetOut(console);
+        Console.SetError(errors);
         failure?.Throw();
         return printed.ToString();
     }

@@ -51,6 +51,15 @@ public class GarageTests
         finally { AldeniaManager.GetInstance.bePopRole = false; }
     }
 
+    // Straight from the start, the first sheep's greeting ends after the change: the next sheep, still hidden, has its animator.
+    [Fact]
+    public void ASheepChangedAsTheGarageOpensIsShownWithNoException()
+    {
+        Game.Start();
+        Assert.DoesNotContain("Exception", Game.Do("click btnStart", "click btnRight", "wait 3"));
+        Assert.True(PanelCarport.self.driverList[1].gameObject.activeSelf);
+    }
+
     [Fact]
     public void APartnerComesWithItsSheep()
     {
