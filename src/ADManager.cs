@@ -241,7 +241,7 @@ public class ADManager : MonoBehaviour {
         Debug.LogError("下载icon地址" + _data.icon);
         WWW myWWW = new WWW(_data.icon);
         if (Time.timeScale == 0) {
-            while (myWWW.texture != null) {
+            while (!myWWW.isDone) {
                 yield return null;
             }
         } else {
