@@ -70,12 +70,11 @@ public class AbsorbHp : MonoBehaviour
     }
 
     /// <summary>
-    /// Entry ignores both layer filter and the interval gate, so any collider entering triggers a
-    /// drain at once.
+    /// Entry applies the same layer filter and interval gate as OnTriggerStay.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        SetAbsorb(other.gameObject);
+        OnTriggerStay(other);
     }
 
     void SetAbsorb(GameObject other)
