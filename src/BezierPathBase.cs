@@ -48,7 +48,7 @@ public class BezierPathBase : MonoBehaviour {
 
     // draw 显示
     private void OnDrawGizmos() {
-        // realPoints is rebuilt only here, in the editor gizmo pass.
+        // realPoints is also rebuilt here, in the editor gizmo pass.
         threePoints = GetThreePoint(pathPointTFs);
         realPoints = MyBezier.GetBezier(threePoints);
 
