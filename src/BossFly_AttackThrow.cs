@@ -176,6 +176,7 @@ public class BossFly_AttackThrow : MonoBehaviour
         {
             if (animaInfo.normalizedTime >= ThrowCons[curThrowI].loopTimes && animaInfo.IsName(curThrowName))
                 return true;
+            return false;
         }
 
         if (!BeThrowBack)
