@@ -18,6 +18,7 @@ public class BtnYSQ : MonoBehaviour
     //2.已点击打开，但正在移位
     //3.已移位，播放打开动画
     //4.正在播打开动画
+    //5.移位动画已开始，等待完成
     int state = 0;
 
     Vector2 initPos;
@@ -53,6 +54,7 @@ public class BtnYSQ : MonoBehaviour
         }
         else if (state == 2)
         {
+            state = 5;
             SetMove();
         }
         else if (state == 3)
