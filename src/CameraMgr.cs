@@ -60,6 +60,7 @@ public class CameraMgr : MonoBehaviour
     public bool isCanMove;
     private bool isFindTarget;
     private bool isLockScene;
+    private Vector3 oriEuler;
 
     public GameObject bossComeCamera;
 
@@ -67,6 +68,7 @@ public class CameraMgr : MonoBehaviour
     {
         self = this;
         myTF = transform;
+        oriEuler = myTF.eulerAngles;
         thisCamera = GetComponent<Camera>();
         isCanMove = true;
 
@@ -355,7 +357,7 @@ public class CameraMgr : MonoBehaviour
                 targetPos = Data.self.CurPlayer.myTF.position + new Vector3(savedeepth, saveHeigh, savewide);
 
                 if (rot != Vector3.zero)
-                    transform.DORotate(Vector3.zero, backTm, RotateMode.Fast);
+                    transform.DORotate(oriEuler, backTm, RotateMode.Fast);
 
                 transform.DOMove(targetPos, backTm).OnComplete(() =>
                 {
