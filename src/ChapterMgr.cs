@@ -296,7 +296,8 @@ public class ChapterMgr : MonoBehaviour {
         }
         RabbitMgr.Instance.Init();
         // Needs curStartPoint, which only the StartPoint branches assign.
-        Data.self.curStartPoint.comeCamera.gameObject.SetActive(true);
+        if (sp != null)
+            Data.self.curStartPoint.comeCamera.gameObject.SetActive(true);
         if(LPlayerUtils.GetInt("FirstSkip", 0) == 1)
         {
             SkipCamera.OpenPanel();
@@ -305,7 +306,8 @@ public class ChapterMgr : MonoBehaviour {
 
         // Delayed 0.2 s so the camera switches to the end point after the spawned objects have had
         // a moment to set up.
-        Invoke("SetFollowEndPoint",0.2f);
+        if (sp != null)
+            Invoke("SetFollowEndPoint",0.2f);
         
     }
     private void SetFollowEndPoint()
