@@ -46,8 +46,8 @@ public class Constant : MonoBehaviour {
 
     void Start () {
         self = this;
-        uiScaleX = 960 / Screen.width;
-        uiScaleY = 540 / Screen.height;
+        uiScaleX = 960f / Screen.width;
+        uiScaleY = 540f / Screen.height;
     }
 
     /// <summary>
