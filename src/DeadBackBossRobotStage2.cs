@@ -40,9 +40,8 @@ public class DeadBackBossRobotStage2 : StateMachineBehaviour
         }
 
         
-        // The step is not scaled by deltaTime, so the distance covered depends on frame rate: 10
-        // units per frame.
-        animator.transform.Translate(backSpeed * Vector3.back);
+        // The step is scaled by deltaTime, so backSpeed is in units per second.
+        animator.transform.Translate(backSpeed * Time.deltaTime * Vector3.back);
 
     }
 
