@@ -28,9 +28,13 @@ public class DoParticle : MonoBehaviour
 
             lasttime = Time.realtimeSinceStartup;
 
-            // lasttime only advances while paused, so the first paused frame includes all real
-            // time since enable or since the last pause.
+            // lasttime advances every frame, so each paused frame steps only the real time since
+            // the previous frame.
             particle.Simulate(pastDeltaTime, true,false);
+        }
+        else
+        {
+            lasttime = Time.realtimeSinceStartup;
         }
     }
 }
