@@ -178,14 +178,17 @@ public class DoUIAni : MonoBehaviour {
             {
                 if (aniImg)
                 {
+                     aniImg.DOKill(false);
                      aniImg.color= initColor;
                 }
                 else if (aniRawImg)
                 {
+                    aniRawImg.DOKill(false);
                     aniRawImg.color= initColor;
                 }
                 else if (aniTX)
                 {
+                    aniTX.DOKill(false);
                     aniTX.color= initColor;
                 }
             }
