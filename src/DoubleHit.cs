@@ -25,6 +25,7 @@ public class DoubleHit : MonoBehaviour {
 		beShowHit = false;
 		add = false;
 		beShowTop = false;
+		beShowBack = false;
 		HitTF.gameObject.SetActive (false);
 	}
 
