@@ -25,15 +25,19 @@ public class ElevatorMove : MonoBehaviour
     {
         if (!isStartMove)
             return;
-        // While the game is won, or the player is missing or dead, the lift pauses but its end
-        // time keeps running.
+        // While the game is won, or the player is missing or dead, the lift pauses and its end
+        // time is pushed back by the paused time.
         if (Data.self.isGameWin)
         {
+            endMoveTm += Tool.deltaTime;
             return;
         }
         if (Data.self.CurPlayer == null || Data.self.CurPlayer.isDead)
+        {
+            endMoveTm += Tool.deltaTime;
             return;
-        // The lift stops on time, not on position, so a pause makes it stop short of target.
+        }
+        // The lift stops on time, not on position; paused time is added to the end time.
         myTF.Translate(dir.normalized * speed * Tool.deltaTime,Space.World);
         if (Tool.time >= endMoveTm)
         {
