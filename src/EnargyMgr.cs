@@ -57,7 +57,8 @@ public class EnargyMgr : MonoBehaviour
             return;
         }
 
-        if (!beEnaryTime)
+        // A saved time that no longer parses (the device's region changed) starts the timer again.
+        if (!beEnaryTime || !DateTime.TryParse(startEnargyTime, out _))
         {
             beEnaryTime = true;
             startEnargyTime = System.DateTime.Now.ToString();

@@ -91,6 +91,19 @@ public class SaveTests
         Assert.Equal(clockRuns ? "1" : "0", PlayerPrefs.GetString("beEnaryTime"));
     }
 
+    // A clock saved under another region's date format (the device's region changed) starts again, with no error each second.
+    [Fact]
+    public void AClockSavedInAnotherRegionsFormatStartsAgain()
+    {
+        Game.Start();
+        string prefs = EngineHost.PlayerPrefsPath;
+        LItemManager.Instance.GetItem((int)ItemEnum.Energy).Count = 1;
+        PlayerPrefs.SetString("startEnargyTime", "13.05.2024 10:00:00");
+        PlayerPrefs.SetString("beEnaryTime", "1");
+        Assert.DoesNotContain("Exception", Game.Start(prefs) + Game.Do("wait 2"));
+        Assert.True(DateTime.TryParse(PlayerPrefs.GetString("startEnargyTime"), out _));
+    }
+
     // Each start-up step goes to the step server through the engine's WWW once per version (saved at the first start); one that failed goes again.
     [Fact]
     public void AStepIsSentOncePerVersionAndAFailedOneAgain()
