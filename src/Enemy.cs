@@ -207,6 +207,8 @@ public class Enemy : Biont
 
     protected int burnDamage;
 
+    private Coroutine burnCoroutine;
+
     void Awake()
     {
         myAnimator = GetComponentInChildren<Animator>();
@@ -323,7 +325,8 @@ public class Enemy : Biont
         BeTrackered = false;
         isHaveDeadLine = false;
 
-        curDebuffType = HurtType.NON;
+        FinishBuff();
+        burnCoroutine = null;
 
         if (turnRed != null)
             turnRed.SetTurnInit();
@@ -700,7 +703,7 @@ public class Enemy : Biont
                 DizzyEffect.gameObject.SetActive(false);
         }
 
-        if(curDebuffType == HurtType.Forzen)
+        if(curDebuffType == HurtType.Forzen && frozen != null)
         {
             frozen.SetTurnInit();
         }
@@ -850,7 +853,8 @@ public class Enemy : Biont
                 isBuffing = true;
                 buffTime = debuffTm;
                 buffStartTime = Time.time;
-                StartCoroutine(Burn());
+                if (burnCoroutine == null)
+                    burnCoroutine = StartCoroutine(Burn());
                 SetTurnRed();
                 break;
         }
@@ -953,6 +957,7 @@ public class Enemy : Biont
             SetReceiveAttack(burnDamage, Vector3.zero, false);
         }
         while (isBuffing);
+        burnCoroutine = null;
     }
 
     public void SetBubbleDown()
