@@ -180,7 +180,8 @@ public class EnemyCreat : MonoBehaviour
 					} else if (biontCreated.Count <= 0) {
 						CurWaveI++;
 						CurBiontCreatI = 0;
-						ChapterMgr.self.CurResucedEnemyWaveNum++;
+						if (!isCreatingBoss)
+							ChapterMgr.self.CurResucedEnemyWaveNum++;
 						if (CurWaveI < EnemyWaves.Length) {
 							ShowEnemyWaves ();
 						}
@@ -211,12 +212,11 @@ public class EnemyCreat : MonoBehaviour
 	//创建boss
 	void SetCreatBoss (BossClass[] BossEnemys)
 	{
-		Data.self.beBtnDisable = true;
-		Data.self.CurPlayer.IsDisControl = true;
-		
-		// In direct start nothing is spawned, but isCreatingBoss is still set, so CreatEnemy stops
-		// entering the boss branch.
+		// In direct start nothing is spawned and the boss counts as already spawned, while
+		// isCreatingBoss is still set, so CreatEnemy stops entering the boss branch.
 		if (!Data.self.isDirectStart) {
+			Data.self.beBtnDisable = true;
+			Data.self.CurPlayer.IsDisControl = true;
 			ChapterBossEnum curBossEnumVal = ChapterBossEnum.机甲灰太狼;
 			Enemy temEnemy = BossEnemys [0].Obj.GetComponent<Enemy> ();
 			// Any boss type that is not matched here falls back to the first ChapterBossEnum
@@ -262,6 +262,8 @@ public class EnemyCreat : MonoBehaviour
 				}			
 			});
 			SoundEffectMgr.self.SetPlayBgAC (UiMgr.self.BossBgAudio);
+		} else {
+			isCreatBoss = true;
 		}
 		isCreatingBoss = true;
 	}
