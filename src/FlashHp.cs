@@ -26,6 +26,7 @@ public class FlashHp : MonoBehaviour
     private void OnDisable()
     {
         // Restores full opacity when disabled.
+        FlashIma.DOKill();
         FlashIma.color = new Color(255, 255, 255, 255);
     }
     // Update is called once per frame
