@@ -55,6 +55,7 @@ public class FlyShootModel : MonoBehaviour {
     }
 
 	void OnEnable(){
+		self = this;
 		SetCameraArea ();
 		thisCamera.gameObject.SetActive (false);
 		BrackGroundCamera.SetActive (false);
