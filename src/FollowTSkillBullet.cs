@@ -155,6 +155,7 @@ public class FollowTSkillBullet : MonoBehaviour
 
     void OnDisable()
     {
+        MyTF.DOKill();
         // The spawned marker is hidden with the bullet so it does not stay in the scene.
         if (targetPosTF!=null)
         {
