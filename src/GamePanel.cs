@@ -377,6 +377,7 @@ public class GamePanel : MonoBehaviour
 		if(SoundEffectMgr.self.beAllSoundPlay){
 			SoundEffectMgr.self.SetBgAudioVolume(1f);
 			SoundEffectMgr.self.SetSpeakAudioVolume(1f);
+			SoundSpecialEffectMgr.instance.SetSpecialEffectAudioVolume(1f);
 		}
 		SoundSpecialEffectMgr.instance.SetCloseAllAC(AudioClipScene.Game);
 		

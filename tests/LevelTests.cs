@@ -56,6 +56,8 @@ public class LevelTests
         Assert.Contains("scene Clear", printed);
         Assert.Contains("panel PanelSelectRole(Clone) opened", printed);
         Assert.Equal(1, Time.timeScale);
+        // The pause silenced the special effects; leaving sets them back.
+        Assert.All(SoundSpecialEffectMgr.instance.GetComponentsInChildren<AudioSource>(), source => Assert.Equal(1, source.volume));
     }
 
     // The car's death opens its repair form, whose repair spends the car's cost and saves its HP.
