@@ -50,9 +50,8 @@ public class MoveFtt : StateMachineBehaviour {
 
     //检查是否能直接攻击
     private bool CheckCanAttack(){
-        // Goes on when either field is set, but line 48 reads target, so target must be non-null
-        // whenever curAttackEnemy is.
-        if(rb.curAttackEnemy == null && rb.target == null){ //如果当前没有敌人，不能攻击
+        // Goes on only when target is set, since the move below reads target.
+        if(rb.target == null){ //如果当前没有敌人，不能攻击
             return false;
         }
         rb.DoMove(rb.target.transform);
