@@ -21,7 +21,11 @@ public class Obstacle : ObjectBase {
 
     private void OnCollisionEnter (Collision collision) {
         if (collision.gameObject.layer == Data.self.playerLayer) {
-            AttackBiont(collision);
+            if (BeAttack) {
+                BeAttack = false;
+                attackTm = Tool.time + attackCD;
+                AttackBiont(collision);
+            }
         }
     }
 
