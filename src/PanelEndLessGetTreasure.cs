@@ -320,9 +320,9 @@ public class PanelEndLessGetTreasure : MonoBehaviour
         for (int i = 0; i < rewardSuiPians.Length; i++)
         {
             int waveIndex = wave - rewardSuiPians[i].endLessWaveBase;
-            // Shards are given every 4 waves from endLessWaveBase. A negative difference with a
-            // remainder of 0 also passes this test; the last matching entry wins.
-            if (waveIndex % 4 == 0)
+            // Shards are given every 4 waves from endLessWaveBase, never before it; the last
+            // matching entry wins.
+            if (waveIndex >= 0 && waveIndex % 4 == 0)
             {
                 // Level = steps + 1, capped at MaxLV; for example base 5 and wave 13 gives 3.
                 int pickWave = (waveIndex / 4) + 1;
