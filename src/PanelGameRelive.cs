@@ -207,7 +207,7 @@ public class PanelGameRelive : PanelBase {
         // UseItem is called only when the revive is not free, because of the short-circuit.
         if (beFreeRepair || LItemManager.Instance.UseItem((int)costItemEnum, costNum, LogData.Get(LPayReason.COPY, eventI, 1, -1)))
         {
-            if(PanelTeach.bePanelActive() || PanelTeach.self.teachEnum == TeachEnum.Teach_Relive_Free)
+            if(PanelTeach.bePanelActive() && PanelTeach.self.teachEnum == TeachEnum.Teach_Relive_Free)
             {
                 PanelTeach.self.SetEndTeach(TeachEnum.Teach_Relive_Free);
             }
