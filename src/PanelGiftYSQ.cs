@@ -117,7 +117,7 @@ public class PanelGiftYSQ : PanelBase
         btnBuy.gameObject.SetActive(false);
         btnGet.gameObject.SetActive(false);
 
-        RedLibAni.Play("readpacket", 1, 0);
+        RedLibAni.Play("readpacket", 0, 0);
 
         ShowDetials();
 
