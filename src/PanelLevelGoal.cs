@@ -71,7 +71,7 @@ public class PanelLevelGoal : PanelBase {
     }
     /// <summary>
     /// Staged reveal driven by initAni's normalized time. Case 0 only waits one frame. Stages not
-    /// reached before the clip ends never run.
+    /// reached before the clip ends run on the following frames.
     /// </summary>
     void Update() {
         if (beInitAni) {
@@ -123,7 +123,7 @@ public class PanelLevelGoal : PanelBase {
                 }
                 break;
             }
-            if (stateInfo.normalizedTime >= 1f) {
+            if (stateInfo.normalizedTime >= 1f && initAniIndex > 3) {
                 beInitAni = false;
             }
         }
