@@ -142,6 +142,7 @@ public class PanelLoading : MonoBehaviour
                 progressNum.text = ((int)(progressImg.fillAmount * 100.0f)).ToString() + "%";
                 yield return null;
             }
+            yield return null;
         }
 
         // After the load is done the bar is filled the rest of the way at 0.02 per frame.

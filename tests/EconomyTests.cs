@@ -32,7 +32,7 @@ public class EconomyTests
     public void AWonLevelAddsItsRewardsProgressAndStarsAndOneVideoDoublesThem()
     {
         Goal(0);
-        Game.Do("click btnStart");
+        Game.Do("click btnStart", "wait 0.1");
         GMGSDK.GMGSDK.TestWatched = true;
         Data.self.passGameUseTime = 150;
         Data.self.GameWin();
@@ -55,7 +55,7 @@ public class EconomyTests
     public void SettlementRules()
     {
         Goal(0);
-        Game.Do("click btnStart");
+        Game.Do("click btnStart", "wait 0.1");
         Data.self.passGameUseTime = 181;
         Data.self.GameWin();
         Game.Do("wait 8");
@@ -87,7 +87,7 @@ public class EconomyTests
     public void Relive(int coins)
     {
         Goal(coins);
-        Game.Do("click btnStart");
+        Game.Do("click btnStart", "wait 0.1");
         Assert.Contains("panel PanelGameRelive(Clone) opened", Die());
         string printed = Game.Do("click btnRepairAll");
         Assert.Equal((coins % 1000, coins < 1000), (Game.Count(ItemEnum.Coin), Data.self.CurPlayer.isDead));
