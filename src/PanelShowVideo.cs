@@ -12,7 +12,7 @@ public class PanelShowVideo : PanelBase {
     public List<GameItemData> rewardList = new List<GameItemData>();
 
     /// <summary>
-    /// Set by CheckCanWatchVideo; nothing shown here sets it back to false.
+    /// Set by CheckCanWatchVideo; a successful watch sets it back to false.
     /// </summary>
     public static bool beCanShow;
     public static bool beHasWatchVideo;
@@ -87,6 +87,7 @@ public class PanelShowVideo : PanelBase {
             // A successful watch resets the open counter and saves today. Later checks on the same
             // day then leave beCanShow alone.
             setTitleWatchTime = 0;
+            beCanShow = false;
             saveShowVideoDay = System.DateTime.Now.DayOfYear;
             LPlayerUtils.Save(panelName + "_saveShowVideoDay", saveShowVideoDay);
             LPlayerUtils.Save(panelName + "_setTitleWatchTime", setTitleWatchTime);

@@ -105,6 +105,8 @@ public class RewardTests
             Game.Do("click btnOK");
             Assert.Equal((coins + 1000, diamonds + 10), (Game.Count(ItemEnum.Coin), Game.Count(ItemEnum.Diamond)));
             Assert.Equal(DateTime.Now.DayOfYear, LPlayerUtils.GetInt(PanelShowVideo.panelName + "_saveShowVideoDay"));
+            // Paid once a day: closing the log-in again offers no video.
+            Assert.DoesNotContain("PanelSevenLoginVideo(Clone) opened", Game.Do("click btnBack", "click btnLogin", "click btnBack"));
         }
         // A static the next start does not clear.
         finally { PanelShowVideo.beCanShow = false; }
