@@ -190,9 +190,9 @@ public class PanelSupply : MonoBehaviour
             beSupplyRepair = false;
         }
         BeHasRepairFree = PlayerPrefs.GetInt("BeHasRepairFree", 0) == 1 ? true : false;
-        // The free repair is claimed and saved as soon as the panel opens, even if the player
-        // never taps repair.
-        if (!BeHasRepairFree)
+        // The free repair is claimed and saved as soon as the panel opens with a repair offer,
+        // even if the player never taps repair.
+        if (!BeHasRepairFree && beSupplyRepair)
         {
             BeHasRepairFree = true;
             beRepairFree = true;
