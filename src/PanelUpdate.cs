@@ -147,6 +147,7 @@ public class PanelUpdate : PanelBase
                         Data.self._saveCar[roleI].Hp = 0;
                     GameDataSave.SaveRoleProperty();
                 }
+                beFreeUpLv = false;
                 showDetials();
                 showPanel();
             }, () =>
