@@ -36,8 +36,10 @@ public class ParticleMirror : MonoBehaviour
 
     void OnEnable()
     {
-        // It is assumed the transform already sits at origanlPt when enabled, because only a
-        // change of facing moves it.
+        // The transform is put back at origanlPt when enabled, so it matches the right-facing
+        // state; only a change of facing moves it afterwards.
+        transform.localPosition = origanlPt;
+        transform.localEulerAngles = origanlAngle;
         isLookRight = true;
     }
 }
