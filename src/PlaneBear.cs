@@ -27,6 +27,7 @@ public class PlaneBear : MonoBehaviour
     void Awake()
     {
         animator = GetComponentInChildren<Animator>();
+        followc = GetComponentInParent<FollowC>();
 
         idleI = followc.id == 4 ? 1 : 0;
         poseI = followc.id == 4 ? 1 : 0;
