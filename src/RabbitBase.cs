@@ -369,7 +369,7 @@ public class RabbitBase : Biont {
         }
         FindAttackTarget();
 
-        SpecialAttack();
+        if (!isDead) SpecialAttack();
 
         UpdateBloodBar();
         curAnimatorStateInfo = myAnimator.GetCurrentAnimatorStateInfo(0);
@@ -386,20 +386,21 @@ public class RabbitBase : Biont {
 
         // When the target is behind and the rabbit's rear edge (z minus myTFWidth) is at or behind
         // the current door position, it stops here and does not move back past the door.
-        if(myTF.position.z > tar.position.z)
+        if(tar != null && myTF.position.z > tar.position.z)
         {
             if (CameraMgr.self.CurDoorSPos.z >= (myTF.position.z-myTFWidth))
             {
-                myAnimator.SetFloat("Forward", 0);
+                myAnimator.SetFloat("Foward", 0);
                 return;
             }
         }
         
         // 没有移动目标点，兔子停止
         if (tar == null) {
-            myAnimator.SetFloat("Forward", 0);
+            myAnimator.SetFloat("Foward", 0);
             curMoveSpeed = 0;
             SetRotation(Data.self.CurPlayer.IsLookRight);
+            return;
         }else if(Data.self.isAttackMode && ChapterMgr.self.CurEnemyCreatType == EnemyCreatType.Freedom ||!Data.self.isAttackMode){
             if (myTF.position.z > tar.position.z) {
                 curMoveSpeed = -backMoveSpeed;
@@ -424,7 +425,7 @@ public class RabbitBase : Biont {
         
         var dir = moveTar.position - myTF.position;
         // 移动到位置
-        if (Mathf.Abs(myTF.position.z - tar.position.z) > curMoveSpeed * Tool.deltaTime) {
+        if (Mathf.Abs(myTF.position.z - tar.position.z) > Mathf.Abs(curMoveSpeed) * Tool.deltaTime) {
             myTF.position += myTF.forward * curMoveSpeed * Tool.deltaTime;
         }
         // 停在Z坐标
@@ -454,7 +455,7 @@ public class RabbitBase : Biont {
     /// 兔子停止移动
     /// </summary>
     public virtual void StopMove() {
-        myAnimator.SetFloat("Forward", 0);
+        myAnimator.SetFloat("Foward", 0);
         curMoveSpeed = 0;
     }
 
