@@ -1,5 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -53,9 +54,9 @@ public class ReadXml : MonoBehaviour {
             roleList = root.SelectNodes("level");
             foreach (XmlElement item in roleList) {
                 weapon.Damage.Add(int.Parse(item.GetAttribute("hurt")));
-                // float.Parse uses the current culture, so decimal separators depend on the device
-                // locale.
-                weapon.AttackSpeed.Add(float.Parse(item.GetAttribute("attack_speed")));
+                // float.Parse uses the invariant culture, so decimal separators do not depend on the
+                // device locale.
+                weapon.AttackSpeed.Add(float.Parse(item.GetAttribute("attack_speed"), CultureInfo.InvariantCulture));
             }
             All_Weapon_Datas.Add(weapon);
         }
@@ -70,7 +71,7 @@ public class ReadXml : MonoBehaviour {
             root = doc.DocumentElement;
             PlayerSkillConfigue skill = new PlayerSkillConfigue();
             skill.costAngle = int.Parse(root.GetAttribute("costAngle"));
-            skill.skillCD = float.Parse(root.GetAttribute("skillCD"));
+            skill.skillCD = float.Parse(root.GetAttribute("skillCD"), CultureInfo.InvariantCulture);
             skill.playerSkillType = int.Parse(root.GetAttribute("SkillType"));
             roleList = root.SelectNodes("level");
             foreach (XmlElement item in roleList) {
