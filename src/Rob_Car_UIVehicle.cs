@@ -131,6 +131,8 @@ public class Rob_Car_UIVehicle : UiVehicle
         ObjsShowOrHide(lunTaiEffect, true);
         ObjsShowOrHide(robotObjs, false);
         ObjsShowOrHide(jiGuangEffects, false);
+        ObjsShowOrHide(robotHandEffect, false);
+        ObjsShowOrHide(wingEffects, false);
 
         bianXingEffect.SetActive(false);
 
