@@ -91,14 +91,14 @@ public class RoleUiShowSingle : MonoBehaviour
         {
             roleObj.SetActive(true);
         }
-        // Any role type that isn't a driver, pets included, is sent to UiVehicle here.
+        // Any role type that isn't a driver is sent to UiVehicle here when its copy has one.
         if (stateI != -1)
         {
             if (roleType == RoleType.T_Sheep)
             {
                 roleObj.GetComponent<UiDriver>().SetState(stateI, backIdle);
             }
-            else
+            else if (roleObj.GetComponent<UiVehicle>())
             {
                 roleObj.GetComponent<UiVehicle>().SetState(stateI, backIdle);
             }
@@ -119,7 +119,7 @@ public class RoleUiShowSingle : MonoBehaviour
             }
 
         }
-        else
+        else if (roleObj.GetComponent<UiVehicle>())
         {
             // Role 5 gets the robot pose only when beRobotShow is set, instead of the effect
             // particles.
