@@ -7,7 +7,7 @@ public class SetFrozen : MonoBehaviour {
 	Color initColor;
 
 	/// <summary>
-	/// The original tint is read from slot 1 of the first object, yet SetTurnInit restores slot 2
+	/// The original tint is read from slot 2 of the first object, and SetTurnInit restores slot 2
 	/// with it.
 	/// </summary>
 	void Awake()
@@ -15,9 +15,9 @@ public class SetFrozen : MonoBehaviour {
 		if(materialObj.Length > 0)
 		{
 			Material startMt = null;
-			if(materialObj[0] && materialObj[0].GetComponent<Renderer>().materials.Length > 1)
+			if(materialObj[0] && materialObj[0].GetComponent<Renderer>().materials.Length > 2)
 			{
-				startMt = materialObj[0].GetComponent<Renderer>().materials[1];
+				startMt = materialObj[0].GetComponent<Renderer>().materials[2];
 				if(startMt)
 				{
 					initColor = startMt.GetColor("_TintColor");
