@@ -93,10 +93,9 @@ public class SettleTarget : MonoBehaviour {
 
         if (success) {
             targetGet[0].gameObject.SetActive(true);
-            // This uses a strict "<" while getSettleTarget uses "<=", and getSettleTarget also
-            // ignores the 30-second bonus. The ticks shown here can therefore differ from the
-            // returned star count.
-            if (Data.self.passGameUseTime < num1) {
+            // This uses "<=" and the 30-second bonus, as getSettleTarget does, so the ticks shown
+            // here match the returned star count.
+            if (Data.self.passGameUseTime <= num1) {
                 targetGet[1].gameObject.SetActive(true);
                 targetTexts[1].color = getColor;
             }
@@ -105,7 +104,7 @@ public class SettleTarget : MonoBehaviour {
                 targetTexts[1].color = noColor;
             }
 
-            if (Data.self.passGameUseTime < num2) {
+            if (Data.self.passGameUseTime <= num2) {
                 targetGet[2].gameObject.SetActive(true);
                 targetTexts[2].color = getColor;
             }
@@ -140,13 +139,14 @@ public class SettleTarget : MonoBehaviour {
     public int getSettleTarget(bool success) {
         chapterContrl = ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI];
         int returnNum = 0;
+        int bonus = Data.self.beUsePropTimeAdd ? 30 : 0;
         if (success) {
             returnNum++;
-            if (Data.self.passGameUseTime <= chapterContrl.levelStarsCondition[1].conditionNum) {
+            if (Data.self.passGameUseTime <= chapterContrl.levelStarsCondition[1].conditionNum + bonus) {
                 returnNum++;
             }
 
-            if (Data.self.passGameUseTime <= chapterContrl.levelStarsCondition[2].conditionNum) {
+            if (Data.self.passGameUseTime <= chapterContrl.levelStarsCondition[2].conditionNum + bonus) {
                 returnNum++;
             }
         }

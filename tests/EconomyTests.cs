@@ -75,6 +75,11 @@ public class EconomyTests
             Assert.Equal(stars, PanelGameSuccess.self.settleTarget.getSettleTarget(true));
         }
         Assert.Equal(0, PanelGameSuccess.self.settleTarget.getSettleTarget(false));
+        // The time card widens both time goals by 30 s.
+        Data.self.beUsePropTimeAdd = true;
+        Data.self.passGameUseTime = 150;
+        Assert.Equal(3, PanelGameSuccess.self.settleTarget.getSettleTarget(true));
+        Data.self.beUsePropTimeAdd = false;
         Data.self.passGameUseTime = 100;
         PanelGameSuccess.self.openPanel();
         Assert.Equal((0, 3), (GameDataSave.GetPassChapterI(), LPlayerUtils.GetInt("chapter0Stars")));
