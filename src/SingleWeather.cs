@@ -37,14 +37,16 @@ public class SingleWeather : MonoBehaviour
 
     void creatWeather()
     {
+        // One draw is compared with the running sum of the rates. With rates 0.3 and 0.5,
+        // entry 1 wins when the draw falls between 0.3 and 0.8.
+        // If no entry matches, no weather is set.
+        float a = Random.Range(0f, 1f);
+        float sum = 0f;
         for(int i=0;i<data.Length;i++)
         {
-            // Each entry takes a fresh draw and is compared with its own rate plus the previous
-            // one. With rates 0.3 and 0.5, entry 1 wins when its draw falls between 0.3 and 0.8.
-            // If no entry matches, no weather is set.
-            float a = Random.Range(0f, 1f);
+            sum += data[i].rate;
 
-            if((i==0&&a< data[i].rate)||(i>0&& a < data[i].rate+ data[i-1].rate && a > data[i - 1].rate))
+            if(a < sum)
             {
                 WeatherMgr.Instance.SetWeather(data[i].type, num, creatPos);
                 SetDynamicObjects(data[i].type);
