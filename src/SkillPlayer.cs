@@ -10,9 +10,9 @@ public class SkillPlayer : StateMachineBehaviour
         {
             curSkill = Data.self.CurPlayer.commonSkill;            
         }
-        // When commonSkill is null on a first entry, curSkill is still null here and SetActive
-        // throws.
-        curSkill.SetActive(true);        
+        // When commonSkill is null on a first entry, curSkill is still null here and is
+        // skipped.
+        if (curSkill != null) curSkill.SetActive(true);        
         
         if (Data.self.CurPlayer.shadowTF)
         {
