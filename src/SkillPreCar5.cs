@@ -10,9 +10,12 @@ public class SkillPreCar5 : StateMachineBehaviour
         {
             curSkill = Data.self.CurPlayer.commonSkill;            
         }
-        // When commonSkill is null on a first entry, curSkill is still null here and SetActive
-        // throws.
-        curSkill.SetActive(true);        
+        // When commonSkill is null on a first entry, curSkill is still null here and activation
+        // is skipped.
+        if (curSkill != null)
+        {
+            curSkill.SetActive(true);
+        }
 
         if (Data.self.CurPlayer.shadowTF)
         {
