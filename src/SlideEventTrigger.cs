@@ -48,21 +48,22 @@ public class SlideEventTrigger : MonoBehaviour
             {
                 Touch iTouch = Input.GetTouch(0);
                 change = iTouch.position.x - LastMousePositionX;
-                // A move of 100 pixels or more since the previous drag event counts as a page
-                // turn, so a slow drag can stay under the threshold. Swiping right calls BtnLeft.
+                // A move of 100 pixels or more since the drag began or the last turn counts as a
+                // page turn. Swiping right calls BtnLeft.
                 if (change >= 100)
                 {
                     // Left and right actions must be set through setMoveAction before a drag,
                     // because they are called without a null check.
                     BtnLeft();
+                    LastMousePositionX = iTouch.position.x;
                 }
                 else if (change <= -100)
                 {
                     BtnRight();
+                    LastMousePositionX = iTouch.position.x;
                 }
-                // The baseline resets on every drag event, so each turn needs a fresh 100 pixels
+                // The baseline resets after each turn, so each turn needs a fresh 100 pixels
                 // of movement.
-                LastMousePositionX = Input.GetTouch(0).position.x;
             }
         }
         else
@@ -71,12 +72,13 @@ public class SlideEventTrigger : MonoBehaviour
             if (change >= 100)
             {
                 BtnLeft();
+                LastMousePositionX = Input.mousePosition.x;
             }
             else if (change <= -100)
             {
                 BtnRight();
+                LastMousePositionX = Input.mousePosition.x;
             }
-            LastMousePositionX = Input.mousePosition.x;
         }
 
     }
