@@ -80,6 +80,7 @@ public class SoundSpecialEffectMgr : MonoBehaviour
             //若是不循环音效，当存在特效播放时，不在进行播放
             return;
         }
+        StopAC(audioClip.name);
         AudioSource audioSour = null;
         if (specialEffectASLst.Count > 0)
         {
@@ -91,6 +92,7 @@ public class SoundSpecialEffectMgr : MonoBehaviour
         else
         {
             audioSour = Instantiate(specialEffectAS);
+            audioSour.volume = volume;
             audioSour.transform.SetParent(thisTransform);
         }
         SpeicalEffectAC_Con sec = new SpeicalEffectAC_Con();
@@ -102,8 +104,8 @@ public class SoundSpecialEffectMgr : MonoBehaviour
         sec.acScene = _scene;
         sec.audioSour.Play();
         // The key must not already exist here; the early return above covers same-name, same-loop
-        // requests. A same-name request with the other loop flag reaches Add with the key present
-        // and throws.
+        // requests. A same-name entry with the other loop flag is stopped above before the new
+        // source is taken.
         specialEffASDic.Add(sec.acName, sec);
     }
     /// <summary>
@@ -154,6 +156,7 @@ public class SoundSpecialEffectMgr : MonoBehaviour
     {
         // Covers both busy and idle pooled sources, so a source taken later already has this
         // level.
+        this.volume = volume;
         foreach (KeyValuePair<string, SpeicalEffectAC_Con> ac in specialEffASDic)
         {
             ac.Value.audioSour.volume = volume;
