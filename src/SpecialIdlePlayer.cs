@@ -12,7 +12,7 @@ public class SpecialIdlePlayer : StateMachineBehaviour
 	//主循环
 	public override void OnStateUpdate (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
-        if (Data.self.CurPlayer.curStateType != Player.StateEnum.SpecialIdle && Data.self.CurPlayer.isChangeBossCar) return;
+        if (Data.self.CurPlayer.curStateType != Player.StateEnum.SpecialIdle || Data.self.CurPlayer.isChangeBossCar) return;
         // Any movement ends the idle at once, before the clip finishes.
         if (stateInfo.normalizedTime >= 1 || Data.self.CurPlayer.isMove) 
             Data.self.CurPlayer.SetState(Player.StateEnum.Move);
