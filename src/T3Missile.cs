@@ -205,9 +205,9 @@ public class T3Missile : MonoBehaviour
         if(other.gameObject.layer == Data.self.enemyLayer)
         {
             Biont tempBiont = other.GetComponent<Biont>();
-            // Only the locked enemy registers a hit; a missile with no TargetEnemy passes through
-            // every enemy.
-            if (tempBiont!= null && TargetEnemy == tempBiont)
+            // Only the locked enemy registers a hit; a missile with no TargetEnemy hits
+            // any enemy.
+            if (tempBiont!= null && (TargetEnemy == null || TargetEnemy == tempBiont))
             {
                 Data.self.objectPool.SetSpawn(DeadEffect, MyTF.position);
 
