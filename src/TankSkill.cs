@@ -32,5 +32,6 @@ public class TankSkill : MonoBehaviour
     {
         // Control is restored on any disable, including the timed one.
         Data.self.CurPlayer.IsDisControl = false;
+        Data.self.isNonShowHpTF = false;
     }
 }
