@@ -11,6 +11,7 @@ public class TimeManager : MonoBehaviour
     public float keepTm = 1f;
 
     bool isUpdate;
+    float keepLeft;
     float oriTimeScale;
     float oriFixedDeltaTime;
 
@@ -20,8 +21,8 @@ public class TimeManager : MonoBehaviour
         if (!isUpdate)
             return;
 
-        keepTm -= Time.unscaledDeltaTime;
-        if (keepTm >= 0)
+        keepLeft -= Time.unscaledDeltaTime;
+        if (keepLeft >= 0)
             return;
 
         // Climbs linearly back to 1 over slowdownLength real seconds, e.g. 0.05 to 1 takes 1.9 s.
@@ -40,11 +41,14 @@ public class TimeManager : MonoBehaviour
 
     public void DoSlowmotion()
     {
-        isUpdate = true;
-
         // Saves the current values so Update can restore them.
-        oriTimeScale = Time.timeScale;
-        oriFixedDeltaTime = Time.fixedDeltaTime;
+        if (!isUpdate)
+        {
+            oriTimeScale = Time.timeScale;
+            oriFixedDeltaTime = Time.fixedDeltaTime;
+        }
+        isUpdate = true;
+        keepLeft = keepTm;
 
         Time.timeScale = slowdownFactor;
         // Scales the physics step with time, so physics keeps its rate per real second at 0.02.
