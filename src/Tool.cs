@@ -386,7 +386,7 @@ public static class Tool
         tempDistance = Mathf.Abs(thisTarget.x - target.x);
         fov = Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad;//摄像机的视角范围*0.5*转换(Deg2Rad=0.5 / 180);
         //显示区域的宽度的一半（可以要看的左右距离，经过推理是下面的公式
-        minScope = tempDistance * Mathf.Atan(fov) * Camera.main.aspect;
+        minScope = tempDistance * Mathf.Tan(fov) * Camera.main.aspect;
         //判断Z轴   
         if (target.z >= Camera.main.transform.position.z - minScope-distance)
         {
