@@ -141,13 +141,14 @@ public class TopTaskShow : MonoBehaviour
                     if (targetanimalnum != ChapterMgr.self.CurResucedEnemyNum)
                     {
                         targetanimalnum = ChapterMgr.self.CurResucedEnemyNum;
+                        int shownAnimalNum = targetanimalnum;
                         // The shown count is capped at the target. With a target of 20 and 23
                         // rescued, it shows 20.
-                        if (targetanimalnum > chapterContrl.resuceAnimalNum)
+                        if (shownAnimalNum > chapterContrl.resuceAnimalNum)
                         {
-                            targetanimalnum = (int)chapterContrl.resuceAnimalNum;
+                            shownAnimalNum = (int)chapterContrl.resuceAnimalNum;
                         }
-                        killAnimalNum.setNumber(targetanimalnum);
+                        killAnimalNum.setNumber(shownAnimalNum);
                         killAnimalNum.transform.localScale = new Vector3(2f, 2f, 2f);
                         killAnimalNum.transform.DOScale(new Vector3(1f, 1f, 1f), 0.4f);
                     }
@@ -207,5 +208,6 @@ public class TopTaskShow : MonoBehaviour
         killAnimalWaveTF.gameObject.SetActive(false);
         limitTimeTF.gameObject.SetActive(false);
         reachEndTF.gameObject.SetActive(false);
+        endLessWaveTF.gameObject.SetActive(false);
 	}
 }
