@@ -93,6 +93,11 @@ public class UIDebuff : MonoBehaviour {
     }
 	private void Update()
 	{
+		if (!worldPosTF)
+		{
+			gameObject.SetActive(false);
+			return;
+		}
 		myTF.position = Tool.GetUICameraPos(worldPosTF.position + new Vector3(0, 10f, 0) + offestPosV3);
 		if (worldBiont && worldBiont.isDead)
 		{
