@@ -229,7 +229,8 @@ public class UiMgr : MonoBehaviour
 
         // Otherwise the prefab is loaded from Resources/UI/Panel/<panelName>; if there is none,
         // null is returned.
-        GameObject newObj = Instantiate(Resources.Load("UI/Panel/" + panelName) as GameObject) as GameObject;
+        GameObject prefab = Resources.Load("UI/Panel/" + panelName) as GameObject;
+        GameObject newObj = prefab ? Instantiate(prefab) : null;
         if (newObj)
         {
             // The false argument keeps the prefab's local layout instead of preserving its world
