@@ -157,17 +157,13 @@ public class WeatherMgr : MonoBehaviour {
         //找到池子中的同名的天气，并用他们配置资源。
         for (int i = 0; i < weatherPool.Count; i++)
         {
-            // Pooled objects are matched by a name containing the prefab name, since clones carry
-            // a suffix. Non-matching ones are hidden; entries after the break keep their state.
-            if (weatherPool[i].name.Contains(prefab.name))
+            // Pooled objects are matched by their clone name. Non-matching ones, and matching ones
+            // beyond the count needed, are hidden.
+            if (creatNum < _num && weatherPool[i].name == prefab.name + "(Clone)")
             {
                 weatherPool[i].SetActive(true);
                 weatherPool[i].transform.position = weatherFixPos + new Vector3(0, 0, 100 * creatNum) + pos;
                 creatNum++;
-                if (creatNum >= _num)
-                {
-                    break;
-                }
             }
             else
             {
