@@ -28,14 +28,14 @@ public class feiting : MonoBehaviour {
     }
     void OnEnable()
     {
-        isFaceRight = false;
+        isFaceRight = Data.self.CurPlayer.myTF.position.z > myTF.position.z;
         throwedNum = 0;
         isCanThrow = false;
         // Adds flyHeight on every enable, so a reused pooled ship relies on the pool resetting its
         // position first.
         Tool.SetPositionY(myTF, myTF.position.y + flyHeight);
-        // Faces along z toward the player's depth; isFaceRight stays false, so only the left exit
-        // check is used.
+        // Faces along z toward the player's depth; isFaceRight records whether that is toward
+        // higher z, which selects the exit check.
         myTF.rotation = Quaternion.LookRotation(new Vector3(0, 0, Data.self.CurPlayer.myTF.position.z - myTF.position.z));
         // Counted as an attacking enemy until it is disabled.
         Data.self.curAttakEnemyNum++;
