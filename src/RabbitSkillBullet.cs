@@ -168,6 +168,7 @@ public class RabbitSkillBullet : MonoBehaviour
 
     private void OnDisable()
     {
+        MyTF.DOKill();
         // Hides the pooled target marker together with the bullet.
         if(targetPosTF != null)
         {
