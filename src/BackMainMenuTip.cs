@@ -59,6 +59,7 @@ public class BackMainMenuTip : MonoBehaviour
             {
                 SoundEffectMgr.self.SetBgAudioVolume(1f);
                 SoundEffectMgr.self.SetSpeakAudioVolume(1f);
+                SoundSpecialEffectMgr.instance.SetSpecialEffectAudioVolume(1f);
             }
             PanelEndLessSettle.OpenPanel();
             // Endless mode opens the settle panel and never calls GoBackCapter.
