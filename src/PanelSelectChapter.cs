@@ -274,7 +274,7 @@ public class PanelSelectChapter :PanelBase{
 	public void BtnEndLessGoal()
 	{
 		//结束无尽新手引导
-		if (PanelTeach.bePanelActive() || PanelTeach.self.teachEnum ==TeachEnum.Teach_EndLess)
+		if (PanelTeach.bePanelActive() && PanelTeach.self.teachEnum ==TeachEnum.Teach_EndLess)
 		{
 			PanelTeach.self.SetEndTeach(TeachEnum.Teach_EndLess);
 		}
