@@ -159,9 +159,8 @@ public class PanelLevelGoalEndLess : MonoBehaviour
                     break;
             }
 
-            // Once the clip passes 1.0, stages not yet reached never run, so any threshold above 1
-            // leaves its elements hidden.
-            if (initAniInfo.normalizedTime >= 1f)
+            // Ends once the clip has passed 1.0 and every stage has run.
+            if (initAniInfo.normalizedTime >= 1f && initAniIndex > 3)
             {
                 beInitAni = false;
             }
