@@ -15,8 +15,10 @@ public class BoardShowPlayer : StateMachineBehaviour {
 
             // Time to reach the end point at run speed, for example 30 units ahead at speed 10
             // gives 3 seconds.
-            float times = (Data.self.curStartPoint.endTra.position.z - Data.self.CurPlayer.myTF.position.z) / Data.self.CurPlayer.RunSpeed;
-            Data.self.curStartPoint.StartMove(times);
+            if (Data.self.curStartPoint) {
+                float times = (Data.self.curStartPoint.endTra.position.z - Data.self.CurPlayer.myTF.position.z) / Data.self.CurPlayer.RunSpeed;
+                Data.self.curStartPoint.StartMove(times);
+            }
         }
     }
 }

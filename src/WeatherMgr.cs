@@ -144,7 +144,7 @@ public class WeatherMgr : MonoBehaviour {
         int creatNum = 0;
         string path = type.ToString() +(isBig== false ?string.Empty:"_big");
         GameObject prefab = Resources.Load("Weather/" + path) as GameObject;
-        weatherFixPos = new Vector3(0, 0, Data.self.curStartPoint.transform.position.z);
+        weatherFixPos = new Vector3(0, 0, Data.self.curStartPoint ? Data.self.curStartPoint.transform.position.z : 0);
 
         Vector3 characterPos = Data.self.CurPlayer.transform.position;
         // Once the player is further than the camera area from the start point, the camera's z
