@@ -52,6 +52,7 @@ public class DoUIAni : MonoBehaviour {
 
     void OnEnable() {
         if (beAutoSelf) {
+            InitAni(true);
             InitAni(false);
             DoAni();
         }
