@@ -51,14 +51,15 @@ public class SkillPlayer : StateMachineBehaviour
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // Leaving the state undoes the changes made on entry, whichever way the state was left.
+        // Leaving the state undoes the changes made on entry, whichever way the state was left; only
+        // the skill flag stays on into SkillEnd, whose script clears it once the end clip is over.
         if (curSkill != null) curSkill.SetActive(false);
         
         if (Data.self.CurPlayer.MyHPTF)
         { 
             Data.self.CurPlayer.MyHPTF.transform.localScale = Vector3.one;
         }
-        Data.self.IsPlayerInSkill = false;
+        if (Data.self.CurPlayer.curStateType != Player.StateEnum.SkillEnd) Data.self.IsPlayerInSkill = false;
         if (Data.self.CurPlayer.shadowTF)
         {
             Data.self.CurPlayer.shadowTF.gameObject.SetActive(true);

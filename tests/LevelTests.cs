@@ -83,6 +83,15 @@ public class LevelTests
         Assert.Contains("scene Level3", Level(2, true));
         Game.Do("click Skip", "click skillBtn");
         Assert.Equal((Player.StateEnum.Move, false), (Data.self.CurPlayer.curStateType, Data.self.IsPlayerInSkill));
+        // A hero with a skill end clip (its wind-up handing on to Skill, as the robot's does) is in its skill until that clip is over.
+        Player hero = Data.self.CurPlayer;
+        hero.IsHaveSkillAnima = true;
+        hero.SetControlSkill(0);
+        hero.SetState(Player.StateEnum.Skill);
+        Game.Do("wait 1.5");
+        Assert.Equal((Player.StateEnum.SkillEnd, true), (hero.curStateType, Data.self.IsPlayerInSkill));
+        Game.Do("wait 1");
+        Assert.Equal((Player.StateEnum.Move, false), (hero.curStateType, Data.self.IsPlayerInSkill));
         Game.Do("wait 60");
         Assert.True(ChapterMgr.self.CurLimitTm <= 0);
         Assert.True(Data.self.isGameWin);
