@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using DG.Tweening;
 
 public class PigShoeBullet : MonoBehaviour {
@@ -31,7 +32,8 @@ public class PigShoeBullet : MonoBehaviour {
 	public int addDamage;
 	int curDamage;
 	public float hurtInterval = 0;
-	float hurtTime = 0;
+	// One tick timer for each collider inside, so each target is hurt on its own interval.
+	Dictionary<Collider, float> hurtTime = new Dictionary<Collider, float>();
 	public float exitTime = 2;
 	public int shootAngle;
 	public float MoveDistanceY;
@@ -188,7 +190,7 @@ public class PigShoeBullet : MonoBehaviour {
             // full for others, and restarts the tick timer.
             if (other.gameObject.layer == Data.self.playerLayer || other.gameObject.layer == Data.self.RabbitLayer)
             {
-                this.hurtTime = 0;
+                this.hurtTime[other] = 0;
                 Biont bt = other.GetComponent<Biont>();
                 if (bt != null)
                 {
@@ -220,13 +222,14 @@ public class PigShoeBullet : MonoBehaviour {
 	{
 		if(other.gameObject.layer ==Data.self.playerLayer)
 		{
-			if(hurtTime<hurtInterval)
+			hurtTime.TryGetValue(other, out float time);
+			if(time<hurtInterval)
 			{
-				hurtTime+=Tool.deltaTime;
+				hurtTime[other] = time+Tool.deltaTime;
 			}
 			else
 			{
-				this.hurtTime = 0;
+				this.hurtTime[other] = 0;
 				Biont bt = other.GetComponent<Biont>();
 				if (bt != null)
 				{
@@ -247,7 +250,7 @@ public class PigShoeBullet : MonoBehaviour {
 	{
         if (other.gameObject.layer == Data.self.playerLayer && type == BulletType.毒气)
 		{
-			this.hurtTime = 0;
+			this.hurtTime.Remove(other);
 		}
 	}
 		

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -20,7 +21,8 @@ public class XiChenQiAttack1 : MonoBehaviour
     /// 单次伤害的间隔时间
     /// </summary>
     public float hurtInterval;
-    private float hurtTime;
+    // One tick timer for each collider inside, so each target is hurt on its own interval.
+    private Dictionary<Collider, float> hurtTime = new Dictionary<Collider, float>();
     public HurtType hurtType;
 
 
@@ -44,7 +46,7 @@ public class XiChenQiAttack1 : MonoBehaviour
         {
             // Entering restarts the tick timer so the first stay tick comes a full interval after
             // the delayed entry hit.
-            hurtTime = 0;
+            hurtTime[other] = 0;
             Biont bt = other.GetComponent<Biont>();
             if (bt != null)
             {
@@ -75,13 +77,14 @@ public class XiChenQiAttack1 : MonoBehaviour
             other.gameObject.layer == Data.self.RabbitLayer)
         {
             // Stay damage repeats every hurtInterval seconds while the collider stays inside.
-            if(hurtTime < hurtInterval)
+            hurtTime.TryGetValue(other, out float time);
+            if(time < hurtInterval)
             {
-                hurtTime += Tool.deltaTime;
+                hurtTime[other] = time + Tool.deltaTime;
             }
             else
             {
-                hurtTime = 0;
+                hurtTime[other] = 0;
                 Biont bt = other.GetComponent<Biont>();
                 if (bt != null)
                 {
@@ -103,8 +106,8 @@ public class XiChenQiAttack1 : MonoBehaviour
         if (other.gameObject.layer == Data.self.playerLayer ||
             other.gameObject.layer == Data.self.RabbitLayer)
         {
-            // Leaving resets the timer so re-entry does not inherit partial progress.
-            hurtTime = 0;
+            // Leaving drops that collider's timer so re-entry does not inherit partial progress.
+            hurtTime.Remove(other);
         }
     }
 }
